@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component; it does nothing.
+/// </summary>
+public class playerControl3D : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}
