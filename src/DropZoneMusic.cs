@@ -8,7 +8,7 @@ public class DropZoneMusic : MonoBehaviour, IDropHandler, IPointerEnterHandler, 
         if (eventData.pointerDrag == null)
             return;
 
-        DraggableMusic d = eventData.pointerDrag.GetComponent<DraggableMusic>();
+        DraggableTemp d = eventData.pointerDrag.GetComponent<DraggableTemp>();
         if (d != null)
         {
         }
@@ -22,7 +22,7 @@ public class DropZoneMusic : MonoBehaviour, IDropHandler, IPointerEnterHandler, 
 
     public void OnDrop(PointerEventData eventData)
     {
-        DraggableMusic d = eventData.pointerDrag.GetComponent<DraggableMusic>();
+        DraggableTemp d = eventData.pointerDrag.GetComponent<DraggableTemp>();
         if (d != null)
         {
             // A drop here counts only if this zone is the piece's own platform or its origin.
