@@ -59,8 +59,12 @@ public static class Make
     /// <summary>An AudioManager with a one-second clip for each named sound.</summary>
     public static AudioManager Audio(params string[] names)
     {
-        AudioManager m = Add<AudioManager>("AudioManager");
-        m.sounds = names.Select(n => new Sound { name = n, clip = AudioClip.Create(n, 44100, 1, 44100, false), volume = 1, pitch = 1 }).ToArray();
+        AudioManager m = null;
+        Host.Build(() =>
+        {
+            m = Add<AudioManager>("AudioManager");
+            m.sounds = names.Select(n => new Sound { name = n, clip = AudioClip.Create(n, 44100, 1, 44100, false), volume = 1, pitch = 1 }).ToArray();
+        });
         return m;
     }
 
