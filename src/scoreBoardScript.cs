@@ -185,7 +185,7 @@ public class scoreBoardScript : MonoBehaviour
         if(PlayerPrefs.HasKey("D23score"))
         {
             drillsScore[22].text = PlayerPrefs.GetInt("D23score").ToString() + "/5";
-            drillsDate[22].text = PlayerPrefs.GetString("D31DT");
+            drillsDate[22].text = PlayerPrefs.GetString("D23DT");
         }
         if (PlayerPrefs.HasKey("D24score"))
         {
@@ -214,8 +214,8 @@ public class scoreBoardScript : MonoBehaviour
         }
         if (PlayerPrefs.HasKey("D29score"))
         {
-            drillsScore[27].text = PlayerPrefs.GetInt("D29score").ToString() + "/10";
-            drillsDate[27].text = PlayerPrefs.GetString("D29DT");
+            drillsScore[28].text = PlayerPrefs.GetInt("D29score").ToString() + "/10";
+            drillsDate[28].text = PlayerPrefs.GetString("D29DT");
         }
     }
     /// <summary>
@@ -344,7 +344,7 @@ public class scoreBoardScript : MonoBehaviour
         if(PlayerPrefs.HasKey("D23score"))
         {
             drillsScore[22].text = PlayerPrefs.GetInt("D23score").ToString() + "/5";
-            drillsDate[22].text = PlayerPrefs.GetString("D31DT");
+            drillsDate[22].text = PlayerPrefs.GetString("D23DT");
         }
         if (PlayerPrefs.HasKey("D24score"))
         {
@@ -373,13 +373,13 @@ public class scoreBoardScript : MonoBehaviour
         }
         if (PlayerPrefs.HasKey("D29score"))
         {
-            drillsScore[27].text = PlayerPrefs.GetInt("D29score").ToString() + "/10";
-            drillsDate[27].text = PlayerPrefs.GetString("D29DT");
+            drillsScore[28].text = PlayerPrefs.GetInt("D29score").ToString() + "/10";
+            drillsDate[28].text = PlayerPrefs.GetString("D29DT");
         }
         if (PlayerPrefs.HasKey("D30score"))
         {
-            drillsScore[27].text = PlayerPrefs.GetInt("D30score").ToString() + "/10";
-            drillsDate[27].text = PlayerPrefs.GetString("D30DT");
+            drillsScore[29].text = PlayerPrefs.GetInt("D30score").ToString() + "/10";
+            drillsDate[29].text = PlayerPrefs.GetString("D30DT");
         }
 
     }
@@ -505,7 +505,7 @@ public class scoreBoardScript : MonoBehaviour
         if(PlayerPrefs.HasKey("D23score"))
         {
             drillsScore[22].text = PlayerPrefs.GetInt("D23score").ToString() + "/5";
-            drillsDate[22].text = PlayerPrefs.GetString("D31DT");
+            drillsDate[22].text = PlayerPrefs.GetString("D23DT");
         }
         if (PlayerPrefs.HasKey("D24score"))
         {
@@ -534,13 +534,13 @@ public class scoreBoardScript : MonoBehaviour
         }
         if (PlayerPrefs.HasKey("D29score"))
         {
-            drillsScore[27].text = PlayerPrefs.GetInt("D29score").ToString() + "/10";
-            drillsDate[27].text = PlayerPrefs.GetString("D29DT");
+            drillsScore[28].text = PlayerPrefs.GetInt("D29score").ToString() + "/10";
+            drillsDate[28].text = PlayerPrefs.GetString("D29DT");
         }
         if (PlayerPrefs.HasKey("D30score"))
         {
-            drillsScore[27].text = PlayerPrefs.GetInt("D30score").ToString() + "/10";
-            drillsDate[27].text = PlayerPrefs.GetString("D30DT");
+            drillsScore[29].text = PlayerPrefs.GetInt("D30score").ToString() + "/10";
+            drillsDate[29].text = PlayerPrefs.GetString("D30DT");
         }
 
     }
