@@ -19,7 +19,7 @@ public class GrabController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if(CrossPlatformInputManager.GetButtonDown("throw")){
+        if(CrossPlatformInputManager.GetButtonDown("throw") && !grabbed){
             // Casts toward facing: localScale.x of 1 or -1 sets the ray's direction.
             hit = Physics2D.Raycast(transform.position, Vector2.right * transform.localScale.x, distance, laymask);
             if(hit.collider != null && hit.collider.tag == "Grabbable"){
@@ -29,7 +29,7 @@ public class GrabController : MonoBehaviour
 
         // Throwing needs a second press and a hold point free of notBox layers, so a box is never
         // released inside a wall.
-        if(CrossPlatformInputManager.GetButtonDown("throw") && !Physics2D.OverlapPoint(holdpoint.position, notBox) && grabbed){
+        else if(CrossPlatformInputManager.GetButtonDown("throw") && !Physics2D.OverlapPoint(holdpoint.position, notBox) && grabbed){
             grabbed = false;
             if(hit.collider.GetComponent<Rigidbody2D>() != null){
                 // Throws diagonally up toward facing, e.g. throwForce 5 facing right gives
