@@ -34,7 +34,8 @@ public class NewJigsawController : MonoBehaviour
     public static int jigsawLevel;
 
     /// <summary>
-    /// Static and never reset here, so time keeps adding across levels 2-6 until Finished.
+    /// Static, so time keeps adding across levels 2-6; Start sets it back to 0 on a run's first
+    /// level (1 or 2).
     /// </summary>
     public static float gameTimer;
     private int scoreConvert;
@@ -51,6 +52,7 @@ public class NewJigsawController : MonoBehaviour
         // numberOfPiece at 0.
         if (jigsawLevel == 2 || jigsawLevel == 1)
         {
+            gameTimer = 0;
             if (jigsawLevel == 1)
             {
                 isFinished = false;
