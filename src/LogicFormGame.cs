@@ -210,6 +210,7 @@ public class LogicFormGame : MonoBehaviour
         // dialogue.
         unansweredArrange.Clear();
         answeredArrange.Clear();
+        scoreLogicForm = 0;
         firstRun = false;
         Timer.initialTime = setTime;
         fl.ExecuteBlock("Reload");

@@ -33,8 +33,8 @@ public class QuizManagerHard : MonoBehaviour
     QuestionsHard currentQues;//one question at a time
     
     /// <summary>
-    /// Static so the score adds up across scene reloads. Start never clears it, only Clear on the
-    /// answered list.
+    /// Static so the score adds up across scene reloads. motivation() resets it to zero once the
+    /// round is finished.
     /// </summary>
     static int scoreHard;
 
@@ -83,6 +83,7 @@ public class QuizManagerHard : MonoBehaviour
         {
 
             Finished();
+            motivation();
             answeredQues.Clear();
         }
         else
