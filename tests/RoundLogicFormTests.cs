@@ -67,4 +67,19 @@ public class RoundLogicFormTests : EngineTest
         Assert.Equal("2/2", fin.score.text);
         Assert.Equal(2, PlayerPrefs.GetInt("D20score"));
     }
+
+    /// <summary>Job B10's other half: the timer beside a logic drill restarts its round once.</summary>
+    [Fact]
+    public void LogicDrillTimerRunningOutRestartsTheRoundOnce()
+    {
+        Logic(2, 2);
+        fl.SetBlock("Reload", null);
+        Timer.initialTime = 0.5f;
+        Host.Run(0.6f);
+        Assert.InRange(Timer.initialTime, 299f, 300f);
+        Assert.False(LogicFormGame.firstRun);
+        Timer.initialTime = 0;
+        Host.Step();
+        Assert.Equal(1, fl.executedBlocks.Count(b => b == "Reload"));
+    }
 }
