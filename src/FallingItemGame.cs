@@ -99,7 +99,7 @@ public class FallingItemGame : MonoBehaviour
             // spawnCount grows here and in spawnDrop, so it counts both kinds of event toward the
             // 20 limit.
             spawnCount++;
-            if(itemCount >= 20)
+            if(spawnCount >= 20)
             {
                 Finished();
             }

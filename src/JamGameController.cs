@@ -259,7 +259,7 @@ public class JamGameController : MonoBehaviour
             GameObject oe2 = Instantiate(keyNotes[3], DropperPos[3].transform.position, keyNotes[3].transform.rotation);
 
             // The 2 s pause splits the chart into phrases. Lesson mode plays the first two phrases
-            // (25 notes); Drill mode repeats both phrases, for 50 notes in all.
+            // (24 notes); Drill mode repeats both phrases, for 48 notes in all.
             yield return new WaitForSeconds(2f);
             GameObject aa = Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
 
@@ -554,5 +554,10 @@ public class JamGameController : MonoBehaviour
         }
 
         PlayerPrefs.Save();
+    }
+
+    void callFinalSound()
+    {
+        FindObjectOfType<AudioManager>().Play("finalSound");
     }
 }

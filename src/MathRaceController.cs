@@ -183,6 +183,7 @@ public class MathRaceController : MonoBehaviour
 
             QuestionPanel.SetActive(false);
             FindObjectOfType<AudioManager>().Play("boost");
+            callOnce = true;
 
         }
     }
@@ -297,12 +298,14 @@ public class MathRaceController : MonoBehaviour
         // count decides whether the prompt opens and pauses the game or closes and resumes it.
         if (count % 2 == 1)
         {
+            count++;
             FindObjectOfType<AudioManager>().Stop("boost");
             promptPanel.SetActive(true);
             Time.timeScale = 0;
         }
         else
         {
+            count++;
             Time.timeScale = 1;
             promptPanel.SetActive(false);
             FindObjectOfType<AudioManager>().Play("boost");
@@ -486,8 +489,8 @@ public class MathRaceController : MonoBehaviour
 
             if (DrillStatic.drillName == "D28")
             {
-                PlayerPrefs.SetInt("D27score", raceScore);
-                PlayerPrefs.SetString("D27DT", timeAndDate);
+                PlayerPrefs.SetInt("D28score", raceScore);
+                PlayerPrefs.SetString("D28DT", timeAndDate);
             }
 
         }
@@ -503,8 +506,8 @@ public class MathRaceController : MonoBehaviour
 
             if (DrillStatic.drillName == "D28")
             {
-                PlayerPrefs.SetInt("D27score", raceScore);
-                PlayerPrefs.SetString("D27DT", timeAndDate);
+                PlayerPrefs.SetInt("D28score", raceScore);
+                PlayerPrefs.SetString("D28DT", timeAndDate);
             }
 
         }
@@ -526,6 +529,11 @@ public class MathRaceController : MonoBehaviour
         clickCount++;
         btn.GetComponentInChildren<Text>().text = clickCount.ToString();
 
+    }
+
+    void callFinalSound()
+    {
+        FindObjectOfType<AudioManager>().Play("finalSound");
     }
 
 }
