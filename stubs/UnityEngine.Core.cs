@@ -26,7 +26,6 @@ namespace UnityEngine
         public override string ToString() => name;
 
         public static T Instantiate<T>(T original) where T : Object => Cloner.Clone(original, null, null, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => Cloner.Clone(original, null, null, parent);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Cloner.Clone(original, position, rotation, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => Cloner.Clone(original, position, rotation, parent);
 
@@ -159,7 +158,6 @@ namespace UnityEngine
         public override string name { get => gameObjectRef.name; set => gameObjectRef.name = value; }
 
         public T GetComponent<T>() => gameObjectRef.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObjectRef.GetComponent(type);
         public T GetComponentInChildren<T>() => gameObjectRef.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObjectRef.GetComponentsInChildren<T>(includeInactive);
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
@@ -224,6 +222,8 @@ namespace UnityEngine
         public Transform GetChild(int index) => children[index];
         public int GetSiblingIndex() => parentRef == null ? 0 : parentRef.children.IndexOf(this);
 
+        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
+
         public void SetSiblingIndex(int index)
         {
             if (parentRef == null) return;
@@ -231,8 +231,6 @@ namespace UnityEngine
             list.Remove(this);
             list.Insert(Math.Clamp(index, 0, list.Count), this);
         }
-
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         public void Translate(Vector3 translation) => position += rotation * translation;
         public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));

@@ -161,9 +161,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        static System.Random generator = new System.Random();
-
-        public static void InitState(int seed) => generator = new System.Random(seed);
+        static readonly System.Random generator = new System.Random();
 
         /// <summary>The maximum is excluded, unless it equals the minimum.</summary>
         public static int Range(int minInclusive, int maxExclusive) =>

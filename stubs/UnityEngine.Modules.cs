@@ -186,13 +186,8 @@ namespace UnityEngine
     public sealed class ParticleSystem : Component
     {
         public bool isPlaying { get; private set; }
-        public int particleCount { get; private set; }
 
-        public void Emit(int count)
-        {
-            particleCount += count;
-            isPlaying = true;
-        }
+        public void Emit(int count) => isPlaying = true;
 
         public void Stop() => isPlaying = false;
     }

@@ -46,14 +46,13 @@ namespace UnityEngine
     {
         public Vector2 velocity { get; set; }
         public RigidbodyType2D bodyType { get; set; }
-        public float mass { get; set; } = 1;
 
         /// <summary>A force acts for one physics step; an impulse at once. Only a dynamic body moves.</summary>
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
         {
             if (bodyType != RigidbodyType2D.Dynamic) return;
             float step = mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1;
-            velocity += force * (step / mass);
+            velocity += force * step;
         }
     }
 
@@ -79,7 +78,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
-        public Vector2 point { get; internal set; }
         public float distance { get; internal set; }
         public Transform transform => collider == null ? null : collider.transform;
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
@@ -130,12 +128,12 @@ namespace UnityEngine
                 if (c.Contains(origin))
                 {
                     if (!queriesStartInColliders) continue;
-                    return new RaycastHit2D { collider = c, point = origin, distance = 0 };
+                    return new RaycastHit2D { collider = c, distance = 0 };
                 }
                 if (len == 0) continue;
                 float? t = Enter(origin, direction * (1 / len), c);
                 if (t.HasValue && t.Value <= distance && (best.collider == null || t.Value < best.distance))
-                    best = new RaycastHit2D { collider = c, point = origin + direction * (t.Value / len), distance = t.Value };
+                    best = new RaycastHit2D { collider = c, distance = t.Value };
             }
             return best;
         }
