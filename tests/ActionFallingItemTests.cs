@@ -54,7 +54,7 @@ public class ActionFallingItemTests : EngineTest
             ActionKit.Enter(item.transform, (lastCaught ? i >= 20 - caught : i < caught) ? player : floor);
         }
         Assert.Equal(caught + "/20", game.gameScore.text);
-        Assert.Equal(stars, ActionKit.Stars(game.star1, game.star2, game.star3));
+        Assert.Equal(stars, Make.Stars(game.star1, game.star2, game.star3));
         if (key != null) Assert.Equal(caught, PlayerPrefs.GetInt(key));
         else Assert.False(PlayerPrefs.HasKey("D25score") || PlayerPrefs.HasKey("D26score"));
         Host.Run(0.6f);

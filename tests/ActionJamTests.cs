@@ -81,7 +81,7 @@ public class ActionJamTests : EngineTest
         Assert.Equal(48, PlayChart(30.5f, hits));
         Assert.True(jam.finishedPanel.activeSelf);
         Assert.Equal(hits + "/48", jam.gameScore.text);
-        Assert.Equal(stars, ActionKit.Stars(jam.star1, jam.star2, jam.star3));
+        Assert.Equal(stars, Make.Stars(jam.star1, jam.star2, jam.star3));
         Assert.Equal(hits, PlayerPrefs.GetInt(drill + "score"));
         Host.Run(0.5f);
         Assert.True(Make.Playing("finalSound"));

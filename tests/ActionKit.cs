@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -16,8 +15,6 @@ static class ActionKit
 
     public static void Hit(Component target, Component other) =>
         target.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(other.GetComponent<Collider2D>()));
-
-    public static string Stars(params GameObject[] stars) => string.Concat(Make.Lit(stars).Select(on => on ? '1' : '0'));
 
     public static void Near(double want, double got) => Assert.InRange(got, want - 0.05, want + 0.05);
 

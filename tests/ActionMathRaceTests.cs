@@ -129,7 +129,7 @@ public class ActionMathRaceTests : EngineTest
         Answer(false).onClick.Invoke();
         Finish(1);
         Assert.Equal("2/3", race.gameScore.text);
-        Assert.Equal("011", ActionKit.Stars(race.star1, race.star2, race.star3));
+        Assert.Equal("011", Make.Stars(race.star1, race.star2, race.star3));
         Assert.Equal(2, PlayerPrefs.GetInt(drill + "score"));
         Assert.False(PlayerPrefs.HasKey("D27score"));
         Host.Run(0.6f);
@@ -155,7 +155,7 @@ public class ActionMathRaceTests : EngineTest
         ActionKit.Near(9, X(player) - x);
         Finish(aisAhead);
         Assert.Equal(score, race.gameScore.text);
-        Assert.Equal(stars, ActionKit.Stars(race.star1, race.star2, race.star3));
+        Assert.Equal(stars, Make.Stars(race.star1, race.star2, race.star3));
     }
 
     [Fact]

@@ -84,4 +84,7 @@ public static class Make
         (Obj("star1", null, false), Obj("star2", null, false), Obj("star3", null, false), Obj("effects"), Obj("finishedPanel", null, false), Text("gameScore"));
 
     public static bool[] Lit(params GameObject[] stars) => stars.Select(s => s.activeSelf).ToArray();
+
+    /// <summary>The stars shown, as "011" for star2 and star3 lit.</summary>
+    public static string Stars(params GameObject[] stars) => string.Concat(Lit(stars).Select(on => on ? '1' : '0'));
 }

@@ -141,7 +141,7 @@ static class RoundScenes
     public static string Shown => pic.sprite.name;
     public static Button[] Letters => Enumerable.Range(0, letters.childCount).Select(i => letters.GetChild(i).GetComponent<Button>()).ToArray();
     public static string Slots(wordGameScript w) => string.Concat(w.answerHolder.Select(s => s.GetComponentInChildren<Text>().text));
-    public static string Stars => string.Concat(Make.Lit(fin.star1, fin.star2, fin.star3).Select(on => on ? 1 : 0));
+    public static string Stars => Make.Stars(fin.star1, fin.star2, fin.star3);
     public static string Order(LogicFormGame g) => string.Concat(Enumerable.Range(0, g.holder.childCount).Select(i => g.holder.GetChild(i).name));
 
     /// <summary>Presses the right choice, or the next one, as the scene's buttons call the game.</summary>
