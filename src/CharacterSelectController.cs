@@ -76,7 +76,9 @@ public class CharacterSelectController : MonoBehaviour
 
        // system checks if user have enough resources to build raider.
         if (name == "Raider" && part1 >= 5 && part2 >= 2 && part3 >= 1) {
-           
+            GameObject newRanger = Instantiate(rangerForm[0], checkpoints[0].transform.position, transform.rotation);
+            newButtonVal.interactable = false;
+            mainCam.GetComponent<CameraFollow>().player = newRanger;
         }
         if (name == "Bird") {
             // Bird uses rangerForm[1] and Raptor rangerForm[2], both spawned at the first

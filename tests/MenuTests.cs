@@ -189,7 +189,7 @@ public class MenuTests : EngineTest
     {
         CharacterSelectController sel = null;
         CameraFollow cam = null;
-        Button bird = null, raptor = null, go = null;
+        Button raider = null, bird = null, raptor = null, go = null;
         Load(() =>
         {
             sel = Make.Add<CharacterSelectController>();
@@ -206,7 +206,8 @@ public class MenuTests : EngineTest
             (cam.camState, cam.bounds) = (CameraFollow.cameraState.Drill, true);
             (cam.minCamPos, cam.maxCamPos) = (new Vector3(-5, -5, -10), new Vector3(6, 5, -10));
             sel.mainCam = cam.gameObject;
-            (bird, raptor, go) = (Make.Button("Bird"), Make.Button("Raptor"), Make.Button("Continue"));
+            (raider, bird, raptor, go) = (Make.Button("Raider"), Make.Button("Bird"), Make.Button("Raptor"), Make.Button("Continue"));
+            raider.onClick.AddListener(() => sel.charClick(raider));
             bird.onClick.AddListener(() => sel.charClick(bird));
             raptor.onClick.AddListener(() => sel.charClick(raptor));
             go.onClick.AddListener(sel.charSelected);
@@ -217,6 +218,17 @@ public class MenuTests : EngineTest
         raptor.onClick.Invoke();
         Assert.Equal("Speed: 100", sel.status[0].text);
         Assert.Equal(new[] { false, false, true }, Make.Lit(sel.imageDisplay));
+        raider.onClick.Invoke();
+        (sel.part1, sel.part2, sel.part3) = (6, 1, 1);
+        go.onClick.Invoke();
+        Assert.Equal("start", cam.player.name);
+        Assert.True(raider.interactable);
+        sel.part2 = 3;
+        go.onClick.Invoke();
+        Assert.Equal("RaiderForm(Clone)", cam.player.name);
+        Assert.Equal(new Vector3(8, 2, 0), cam.player.transform.position);
+        Assert.False(raider.interactable);
+        raptor.onClick.Invoke();
         go.onClick.Invoke();
         GameObject ranger = cam.player;
         Assert.Equal("RaptorForm(Clone)", ranger.name);
