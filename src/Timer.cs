@@ -36,10 +36,9 @@ public class Timer : MonoBehaviour
         if (finished == false && initialTime > 0.0f)
         {
             initialTime -= Time.deltaTime;
-            // Example: 125.6 gives minutes "2" and seconds "6" (5.6 rounded by "f0"), shown as
-            // "02:06".
+            // Example: 125.6 gives minutes "2" and seconds "5" (whole seconds), shown as "02:05".
             minutes = ((int)initialTime / 60).ToString();
-            seconds = (initialTime % 60).ToString("f0");
+            seconds = ((int)initialTime % 60).ToString();
             timerText.text = minutes + ":" + seconds;
 
             if ((int)initialTime / 60 < 10)

@@ -370,8 +370,14 @@ public class MenuTests : EngineTest
         });
         game.startGame();
         Host.Step();
-        Assert.Equal("02:06", timer.timerText.text);
-        Host.Run(126);
+        Assert.Equal("02:05", timer.timerText.text);
+        Host.Run(55.88f);
+        Assert.Equal("01:09", timer.timerText.text);
+        Host.Run(10);
+        Assert.Equal("00:59", timer.timerText.text);
+        Host.Run(59.72f);
+        Assert.Equal("00:00", timer.timerText.text);
+        Host.Run(0.4f);
         Assert.Equal(new[] { "OpeningRemarks", "timeOut" }, game.fl.executedBlocks);
         Host.Run(181);
         Assert.Equal(2, game.fl.executedBlocks.Count);
