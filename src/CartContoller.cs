@@ -27,8 +27,8 @@ public class CartContoller : MonoBehaviour
     public Transform chkpos4;
     public Transform chkpos5;
     /// <summary>
-    /// Static so the checkpoint reached survives a scene reload; endLesson and notComplete reset it
-    /// to 0.
+    /// Static so the checkpoint reached survives a scene reload: a fall in lesson 7 takes the
+    /// flowchart's wordCount before the reload; endLesson and notComplete reset it to 0.
     /// </summary>
     public static int checkpointPos;
     bool finished = false;
@@ -471,6 +471,7 @@ fl.ExecuteBlock ("callStart");
     IEnumerator checkCheckpoint()
     {
         yield return new WaitForSeconds(1f);
+        checkpointPos = fl.GetIntegerVariable("wordCount");
         fl.ExecuteBlock("reload");
     }
 

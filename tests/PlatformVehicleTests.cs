@@ -7,12 +7,15 @@ using static PlatformKit;
 
 public class PlatformVehicleTests : EngineTest
 {
-    /// <summary>The cart scene: two wheels, checkpoints ten units apart, a drop area under the cart.</summary>
+    /// <summary>
+    /// The cart scene: two wheels, checkpoints ten units apart, a drop area under the cart; its word
+    /// blocks count wordCount and its "reload" block reloads it. The cart returned is the latest.
+    /// </summary>
     static CartContoller Cart(int grade, int lesson, int checkpoint)
     {
         (PlayerStats.grade, PlayerStats.LessonNumber, CartContoller.checkpointPos) = (grade, lesson, checkpoint);
         CartContoller c = null;
-        Host.Build(() =>
+        Host.AddScene("Cart", () =>
         {
             Make.Audio("Correct", "butClick");
             c = Make.Add<CartContoller>("cart");
@@ -23,11 +26,14 @@ public class PlatformVehicleTests : EngineTest
             c.point1 = At("p1", -1, -1, c.transform).gameObject;
             c.point2 = At("p2", 1, -2, c.transform).gameObject;
             c.pointLayer = 1 << Ground;
-            c.fl = Make.Flowchart();
+            Fungus.Flowchart fl = c.fl = Make.Flowchart();
+            for (int i = 1; i <= 10; i++) fl.SetBlock("word" + i, () => fl.SetIntegerVariable("wordCount", fl.GetIntegerVariable("wordCount") + 1));
+            fl.SetBlock("reload", () => SceneManager.LoadScene("Cart"));
             c.form = "Raider";
             (c.StartPanel, c.startButton, c.border) = (Make.Obj("StartPanel"), Make.Obj("startButton"), Make.Obj("border"));
             c.boxCrate = Make.Add<Rigidbody2D>("crate").With(b => b.bodyType = RigidbodyType2D.Kinematic).gameObject;
         });
+        SceneManager.LoadScene("Cart");
         Host.Step();
         return c;
     }
@@ -111,18 +117,32 @@ public class PlatformVehicleTests : EngineTest
     }
 
     [Theory]
-    [InlineData(7, "reload", 3)]
-    [InlineData(9, "RestartLevel", 0)]
-    public void FallingIntoThePitRestartsAfterASecond(int lesson, string block, int wordsLeft)
+    [InlineData(4, 3, 3)]
+    [InlineData(5, 0, 5)]
+    public void FallingInLessonSevenReloadsAfterASecondAtTheCheckpointOfTheWordsReached(int grade, int words, int start)
     {
-        CartContoller c = Cart(5, lesson, 0);
+        CartContoller c = Cart(grade, 7, 0);
+        for (int i = 1; i <= words; i++) Hit(c, "word" + i, "words");
+        Box("pit", 50, -1.5f, Ground);
+        Host.Run(0.9f);
+        Assert.DoesNotContain("reload", c.fl.executedBlocks);
+        CartContoller fallen = c;
+        Host.Run(0.2f);
+        Assert.True(fallen == null);
+        Assert.Equal(10f * start, Object.FindObjectOfType<CartContoller>().transform.position.x);
+    }
+
+    [Fact]
+    public void FallingInLessonNineRestartsTheLevelAfterASecond()
+    {
+        CartContoller c = Cart(5, 9, 0);
         c.fl.SetIntegerVariable("wordCount", 3);
         Box("pit", 50, -1.5f, Ground);
         Host.Run(0.9f);
-        Assert.DoesNotContain(block, c.fl.executedBlocks);
+        Assert.DoesNotContain("RestartLevel", c.fl.executedBlocks);
         Host.Run(0.2f);
-        Assert.Contains(block, c.fl.executedBlocks);
-        Assert.Equal(wordsLeft, c.fl.GetIntegerVariable("wordCount"));
+        Assert.Contains("RestartLevel", c.fl.executedBlocks);
+        Assert.Equal(0, c.fl.GetIntegerVariable("wordCount"));
     }
 
     static RaiderController Raider(RaiderController.rangerType form)
