@@ -62,6 +62,12 @@ public class playerControllerv2Mobile : MonoBehaviour
                 anim.SetBool("Jump",true);
                 Jump();
             }
+            else
+            {
+                // Releasing the button ends the jump, so the next press can jump again.
+                canJump = true;
+                timer = 0;
+            }
             if(UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("Horizontal")!= 0.0f)
             {
                 Move(UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("Horizontal"));

@@ -72,6 +72,18 @@ public class PlatformControlTests : EngineTest
         CrossPlatformInputManager.SetButtonDown("Jump");
         Host.Run(0.4f);
         Assert.Equal(0.8f + 5 * 1.4f, body.velocity.y, 3);
+        CrossPlatformInputManager.SetButtonUp("Jump");
+        Host.Step();
+        PlayerStats.carrying = false;
+        CrossPlatformInputManager.SetButtonDown("Jump");
+        Host.Run(0.4f);
+        Assert.Equal(1.6f + 5 * 1.4f, body.velocity.y, 3);
+        CrossPlatformInputManager.SetButtonUp("Jump");
+        Host.Run(0.6f);
+        PlayerStats.carrying = true;
+        CrossPlatformInputManager.SetButtonDown("Jump");
+        Host.Run(0.4f);
+        Assert.Equal(1.6f + 10 * 1.4f, body.velocity.y, 3);
         PlayerStats.isTalking = true;
         CrossPlatformInputManager.SetAxis("Horizontal", -1);
         Host.Step();
