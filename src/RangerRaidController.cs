@@ -32,9 +32,9 @@ public class RangerRaidController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // GetButton is true each frame the button is held, so the prompt toggles every frame while
-        // held.
-        if (CrossPlatformInputManager.GetButton("showMenu"))
+        // GetButtonDown is true only on the frame the button goes down, so one press toggles the
+        // prompt once however long it is held.
+        if (CrossPlatformInputManager.GetButtonDown("showMenu"))
         {
             openPrompt();
         }

@@ -76,10 +76,17 @@ public class ActionRangerRaidTests : EngineTest
         Assert.Equal("", raid.missionCount.text);
         raid.openMission();
         CrossPlatformInputManager.SetButtonDown("showMenu");
-        Host.Step();
+        Host.Step(4);
         CrossPlatformInputManager.SetButtonUp("showMenu");
+        Host.Step();
         Assert.True(raid.prompt.activeSelf);
         Assert.StartsWith("Are you sure you want to exit mission?", raid.promptMes.text);
         Assert.Equal(0, Time.timeScale);
+        CrossPlatformInputManager.SetButtonDown("showMenu");
+        Host.Step(5);
+        CrossPlatformInputManager.SetButtonUp("showMenu");
+        Host.Step();
+        Assert.False(raid.prompt.activeSelf);
+        Assert.Equal(1, Time.timeScale);
     }
 }
