@@ -20,6 +20,8 @@ public abstract class EngineTest
         PlayerStats.LessonNumber = 0;
         PlayerStats.isTalking = PlayerStats.carrying = PlayerStats.grabbed = PlayerStats.onLadder = PlayerStats.isAllowed = false;
         DrillStatic.drillName = null;
+        LogicFormGame.firstRun = false;
+        Timer.initialTime = 0.0f;
     }
 }
 
