@@ -99,8 +99,9 @@ public class FallingItemGame : MonoBehaviour
             // spawnCount grows here and in spawnDrop, so it counts both kinds of event toward the
             // 20 limit.
             spawnCount++;
-            if(spawnCount >= 20)
+            if(spawnCount >= 20 && gameNotFinished)
             {
+                gameNotFinished = false;
                 Finished();
             }
             Invoke("setToFalse",0.5f);
@@ -183,7 +184,7 @@ public class FallingItemGame : MonoBehaviour
         FindObjectOfType<AudioManager>().Play("dropSound");
         Instantiate(itemPop, pos, transform.rotation);
         spawnCount++;
-        if(spawnCount >= 20)
+        if(spawnCount >= 20 && gameNotFinished)
         {
             gameNotFinished = false;
             Finished();

@@ -223,9 +223,9 @@ public class MathRaceController : MonoBehaviour
     public void showQuestion()
     {
 
-        // Each question gets 10 seconds of real time.
+        // Each question gets 10 seconds of real time; with none left, no countdown runs.
         countDown = 10;
-        countDownBool = true;
+        countDownBool = randomQuestion.Count > 0;
         callOnce = false;
         FindObjectOfType<AudioManager>().Stop("boost");
         if (randomQuestion != null && randomQuestion.Count > 0)

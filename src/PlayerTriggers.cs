@@ -8,8 +8,8 @@ using Fungus;
 public class PlayerTriggers : MonoBehaviour {
     private int ItemCount;
     /// <summary>
-    /// Latches once a mission step finishes so checkMissionPlatformer fires "done" only once; only
-    /// lessons 1 read it, so lessons 4 to 6 lean on the count changes instead.
+    /// Latches once a mission step finishes so checkMissionPlatformer fires "done" only once;
+    /// lessons 1, 5 and 6 read it, lesson 4 leans on the count change instead.
     /// </summary>
     private bool callOnce;
     public Flowchart fungusFlow;
@@ -383,9 +383,8 @@ public class PlayerTriggers : MonoBehaviour {
                         callOnce = true;
                     }
                 }
-            } else if(PlayerStats.LessonNumber == 5) {
-                // Lessons 5 and 6 read and compare every frame with no count or callOnce guard, so
-                // the "done" block runs again each frame while items stays equal to the target.
+            } else if(PlayerStats.LessonNumber == 5 && callOnce == false) {
+                // Lessons 5 and 6 have no count guard; callOnce keeps "done" to one run.
                 ItemCount = fungusFlow.GetIntegerVariable("items");
                 Debug.Log(ItemCount);
                 if(ItemCount == 8) {
@@ -397,7 +396,7 @@ public class PlayerTriggers : MonoBehaviour {
                     fungusFlow.ExecuteBlock("done");
                     callOnce = true;
                 }
-            } else if(PlayerStats.LessonNumber == 6) {
+            } else if(PlayerStats.LessonNumber == 6 && callOnce == false) {
                 ItemCount = fungusFlow.GetIntegerVariable("items");
                 if(ItemCount == 12) {
                     FindObjectOfType<AudioManager>().Play("done");
@@ -449,7 +448,7 @@ public class PlayerTriggers : MonoBehaviour {
                         callOnce = true;
                     }
                 }
-            } else if(PlayerStats.LessonNumber == 5) {
+            } else if(PlayerStats.LessonNumber == 5 && callOnce == false) {
                 ItemCount = fungusFlow.GetIntegerVariable("items");
                 Debug.Log(ItemCount);
                 if(ItemCount == 9) {
@@ -461,7 +460,7 @@ public class PlayerTriggers : MonoBehaviour {
                     fungusFlow.ExecuteBlock("done");
                     callOnce = true;
                 }
-            } else if(PlayerStats.LessonNumber == 6) {
+            } else if(PlayerStats.LessonNumber == 6 && callOnce == false) {
                 ItemCount = fungusFlow.GetIntegerVariable("items");
                 if(ItemCount == 13) {
                     FindObjectOfType<AudioManager>().Play("done");
@@ -513,7 +512,7 @@ public class PlayerTriggers : MonoBehaviour {
                         callOnce = true;
                     }
                 }
-            } else if(PlayerStats.LessonNumber == 5) {
+            } else if(PlayerStats.LessonNumber == 5 && callOnce == false) {
                 ItemCount = fungusFlow.GetIntegerVariable("items");
                 Debug.Log(ItemCount);
                 if(ItemCount == 6) {
@@ -525,7 +524,7 @@ public class PlayerTriggers : MonoBehaviour {
                     fungusFlow.ExecuteBlock("done");
                     callOnce = true;
                 }
-            } else if(PlayerStats.LessonNumber == 6) {
+            } else if(PlayerStats.LessonNumber == 6 && callOnce == false) {
                 ItemCount = fungusFlow.GetIntegerVariable("items");
                 if(ItemCount == 10) {
                     FindObjectOfType<AudioManager>().Play("done");

@@ -44,6 +44,8 @@ public class ActionFallingItemTests : EngineTest
         PlayerStats.grade = grade;
         DrillStatic.drillName = drill;
         Scene();
+        GameObject late = Object.Instantiate(game.item);
+        late.name = "late";
         game.gameStart();
         Assert.False(game.startPanel.activeSelf);
         for (int i = 0; i < 20; i++)
@@ -61,6 +63,10 @@ public class ActionFallingItemTests : EngineTest
         Assert.True(Make.Playing("finalSound"));
         Host.Run(2);
         Assert.Null(GameObject.Find("item(Clone)"));
+        // An item still falling at the end lands afterwards: the game does not finish again.
+        ActionKit.Enter(late.transform, floor);
+        Host.Run(0.6f);
+        Assert.False(Make.Playing("finalSound"));
     }
 
     [Fact]

@@ -96,6 +96,10 @@ public class ActionMathRaceTests : EngineTest
         x = X(player);
         Host.Run(1);
         ActionKit.Near(speed - 2, X(player) - x);
+        // With every question used, a further trigger starts no countdown that could time out.
+        ActionKit.Enter(player, question);
+        Host.Run(10.1f);
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Theory]

@@ -89,7 +89,8 @@ public class PlatformPlayerTests : EngineTest
         Host.Step();
         Assert.Equal(next, LessonStatic.missionCount);
         Assert.Equal(next == 3, LessonStatic.mission);
-        Assert.Equal("done", Blocks(p).Last());
+        Host.Step(2);
+        Assert.Equal(1, Blocks(p).Count(b => b == "done"));
     }
 
     [Theory]
