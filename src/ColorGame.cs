@@ -117,6 +117,7 @@ public class ColorGame : MonoBehaviour
     /// Runs the same grade blocks as endGame but saves no progress.
     /// </summary>
     public void Yes(){                                             //Go to the Prompt
+        Time.timeScale = 1;
         if (PlayerStats.grade == 4) {
             fl.ExecuteBlock("G4");
         }

@@ -161,6 +161,7 @@ public class LogicFormGame : MonoBehaviour
     }
 
     public void yes() {
+        Time.timeScale = 1;
         firstRun = false;
         FindObjectOfType<AudioManager>().Play("Launch");
         if (PlayerStats.grade == 4) {

@@ -132,6 +132,7 @@ public class MusicGameController : MonoBehaviour
 
     public void yes()
     {
+        Time.timeScale = 1;
         FindObjectOfType<AudioManager>().Play("Launch");
         if(PlayerStats.grade == 4)
         {

@@ -134,6 +134,7 @@ public class MysteryGameV2 : MonoBehaviour
 
     public void yes()
     {
+        Time.timeScale = 1;
         FindObjectOfType<AudioManager>().Play("Launch");
 
         if (PlayerStats.grade == 4)

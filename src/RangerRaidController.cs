@@ -59,6 +59,7 @@ public class RangerRaidController : MonoBehaviour
 
     public void proceed()
     {
+        Time.timeScale = 1;
         if (PlayerStats.grade == 4)
         {
             fl.ExecuteBlock("G4");

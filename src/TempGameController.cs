@@ -107,6 +107,7 @@ public class TempGameController : MonoBehaviour
     }
     public void yes()
     {
+        Time.timeScale = 1f;
         FindObjectOfType<AudioManager>().Play("Launch");
         if (PlayerStats.grade == 4)
         {

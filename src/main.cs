@@ -77,7 +77,7 @@ public class RacingRaider : MonoBehaviour
     public rangerForm myForm;
     public Slider hp;
     bool flow;
-    int ep=100;
+    float ep=100;
     private void Start(){
         rb = GetComponent<Rigidbody2D>();
     }
@@ -262,6 +262,8 @@ public class RacingRaider : MonoBehaviour
         }
     }
     public void promptYes(){
+        // The prompt paused the game; the next scene starts running.
+        Time.timeScale = 1f;
         FindObjectOfType<AudioManager>().Play("Launch");
         if(PlayerStats.grade == 4){
             fl.ExecuteBlock("G4");
@@ -300,9 +302,9 @@ public class RacingRaider : MonoBehaviour
         hp.value = ep;
     }
     public void minusGas(float x){
-        // Each frame's drain is rounded to a whole unit before it is subtracted. At 30 fps, 30 ×
-        // 0.033 ≈ 1, so a full tank of 100 runs out after about 101 frames.
-        ep -=(int)Mathf.Round(x);
+        // Each frame's drain is subtracted whole, so a full tank of 100 drained at 30 a second
+        // runs out after about 3.3 seconds at any frame rate.
+        ep -= x;
         hp.value = ep;
         // The tank is refilled and started is cleared before resetPos, so the next frames cannot
         // drain it again while the crash coroutine runs.

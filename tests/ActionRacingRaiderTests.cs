@@ -100,10 +100,12 @@ public class ActionRacingRaiderTests : EngineTest
     {
         Scene(Form.Bird);
         Host.Step(50);
-        Assert.Equal(50, rr.hp.value);
+        ActionKit.Near(70, rr.hp.value);
+        for (int i = 0; i < 10; i++) rr.minusGas(0.5f);
+        ActionKit.Near(65, rr.hp.value);
         ActionKit.Enter(Item("gas", Stats.Gas), rr);
         Assert.Equal(100, rr.hp.value);
-        Host.Step(101);
+        Host.Step(170);
         Host.Run(2.1f);
         Assert.Equal(new[] { "restartGame" }, fl.executedBlocks);
     }
@@ -119,7 +121,9 @@ public class ActionRacingRaiderTests : EngineTest
         rr.prompt();
         Assert.Equal(1, Time.timeScale);
         Assert.False(rr.promptBox.activeSelf || rr.BlockPanel.activeSelf);
+        rr.prompt();
         rr.promptYes();
+        Assert.Equal(1, Time.timeScale);
         Assert.Equal(new[] { "G5" }, fl.executedBlocks);
     }
 }

@@ -88,5 +88,8 @@ public class ActionRangerRaidTests : EngineTest
         Host.Step();
         Assert.False(raid.prompt.activeSelf);
         Assert.Equal(1, Time.timeScale);
+        raid.openPrompt();
+        raid.proceed();
+        Assert.Equal(1, Time.timeScale);
     }
 }

@@ -77,6 +77,9 @@ public class PuzzleColorTests : EngineTest
         C.Back();
         Assert.False(C.promptPanel.activeSelf);
         Assert.Equal(1, Time.timeScale);
+        C.Back();
+        C.Yes();
+        Assert.Equal(1, Time.timeScale);
     }
 }
 
@@ -272,6 +275,9 @@ public class PuzzleTempTests : EngineTest
         Assert.Equal(paused, Time.timeScale);
         T.hideMenu();
         Assert.False(T.prompt.activeSelf || PlayerStats.isTalking);
+        Assert.Equal(1, Time.timeScale);
+        T.hideMenu();
+        T.yes();
         Assert.Equal(1, Time.timeScale);
     }
 }

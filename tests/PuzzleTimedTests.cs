@@ -288,6 +288,9 @@ public class PuzzleMysteryTests : EngineTest
         M.hideMenu();
         Assert.False(M.prompt.activeSelf || M.blocker.activeSelf);
         Assert.Equal(1, Time.timeScale);
+        M.hideMenu();
+        M.yes();
+        Assert.Equal(1, Time.timeScale);
         items[0].onClick.Invoke();
         M.restartGame();
         Assert.Contains("tryAgain", M.fl.executedBlocks);

@@ -43,6 +43,9 @@ public class RoundLogicFormTests : EngineTest
         Game.hideMenu();
         Assert.False(Game.prompt.activeSelf || PlayerStats.isTalking);
         Assert.Equal(1, Time.timeScale);
+        Game.hideMenu();
+        Game.yes();
+        Assert.Equal(1, Time.timeScale);
         Answer(true);
         NextLoad();
         Assert.Equal(9, PlayerPrefs.GetInt("LessonNumber"));
