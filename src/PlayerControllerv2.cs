@@ -20,15 +20,14 @@ public class PlayerControllerV2 : MonoBehaviour
         myTrans = GetComponent<Transform>();
     }
 
-    void FixedUpdate()
+    void Update()
     {
         // Grounded when anything on playerMask lies between the player and the tagGround marker.
         isGrounded = Physics2D.Linecast(myTrans.position, tagGround.transform.position, playerMask);
         Move(Input.GetAxisRaw("Horizontal"));
 
 
-        // GetButtonDown read in FixedUpdate can miss a press that lands in a frame with no physics
-        // step.
+        // GetButtonDown is read each frame, so no press is missed between physics steps.
         if (Input.GetButtonDown("Jump"))
         {
             Jump();

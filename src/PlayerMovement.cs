@@ -22,7 +22,7 @@ public class PlayerMovement : MonoBehaviour
         myRigidBody = GetComponent<Rigidbody2D>();
     }
 
-    void FixedUpdate()
+    void Update()
     {
         // Gated by the flowchart's own isTalking variable, not by PlayerStats.isTalking.
         if(!fungusFlow.GetBooleanVariable("isTalking")){

@@ -11,7 +11,7 @@ public class rayControl : MonoBehaviour
     void Start()
     {
     }
-    void FixedUpdate()
+    void Update()
     {
         // Only single-touch drags count. Multi-touch input is ignored.
         if (Input.touchCount == 1)
@@ -24,8 +24,8 @@ public class rayControl : MonoBehaviour
             if (touch.phase == TouchPhase.Moved)
             {
                 RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position), Vector2.zero);
-                // Only trigger colliders tagged "letter" are collected. A letter is added again on
-                // each physics step while the finger stays on it.
+                // Only trigger colliders tagged "letter" are collected, once for each frame the
+                // finger moves on it.
                 if (hit && hit.collider.tag == "letter" && hit.collider.isTrigger)
                 {
                     charList.Add(hit.transform.gameObject.GetComponent<TextMesh>().text);

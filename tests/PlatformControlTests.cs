@@ -30,6 +30,13 @@ public class PlatformControlTests : EngineTest
         Input.SetButton("Jump", true);
         Host.Step();
         Assert.Equal(10f, body.velocity.y);
+        // A press in a frame with no physics step still jumps.
+        ground.gameObject.SetActive(true);
+        Time.timeScale = 0.5f;
+        Input.SetButton("Jump", false);
+        Input.SetButton("Jump", true);
+        Host.Step();
+        Assert.Equal(20f, body.velocity.y);
         BoxCollider2D lift = Box("lift", 0, -1, 0, "movingPlatform");
         p.SendMessage("OnCollisionStay2D", new Collision2D(lift));
         Assert.Same(lift.transform, p.transform.parent);
@@ -265,6 +272,8 @@ public class PlatformControlTests : EngineTest
         Host.Step();
         Finger(0, TouchPhase.Moved, 2);
         Host.Step();
+        // Two physics steps a frame still take each letter once.
+        Time.timeScale = 2;
         foreach (float x in new[] { 0, 2, 4, 6, 8 })
         {
             Finger(x, TouchPhase.Moved);
