@@ -185,13 +185,15 @@ fl.ExecuteBlock ("callStart");
             if (PlayerStats.LessonNumber == 7)
             {
                 Debug.Log (pointLayer.value);
-                // Starts a new coroutine on every frame the cart stays in the area, so the reload
-                // block can run several times before the scene changes.
+                // finished ends this run, so one fall starts one reload however long the cart
+                // stays in the area.
+                finished = true;
                 StartCoroutine(checkCheckpoint());
             }
             else if (PlayerStats.LessonNumber == 9)
             {
                 fl.SetIntegerVariable("wordCount", 0);
+                finished = true;
                 StartCoroutine(checkCheckpoint2());
             }
 

@@ -55,7 +55,8 @@ public class NoteActivator : MonoBehaviour
             }
             // The note is hidden, not destroyed, and endGame is asked after every note.
             others.gameObject.SetActive(false);
-            jamGameHolder.GetComponent<JamGameController>().endGame();
+            if (jamGameHolder != null)
+                jamGameHolder.GetComponent<JamGameController>().endGame();
 
         }
 
