@@ -215,8 +215,9 @@ public class QuizGameManager : MonoBehaviour
 
     public void userSelectTrue()
     {
-        // The flag blocks repeat taps from scoring twice or starting a second transition.
-        if (trueClicked == false)
+        // Either flag, or the timeout's callOne, blocks further taps from scoring or starting a
+        // second transition.
+        if (trueClicked == false && falseClicked == false && callOne == false)
         {
             trueClicked = true;
             anim.SetTrigger("True");
@@ -238,7 +239,7 @@ public class QuizGameManager : MonoBehaviour
 
     public void userSelectFalse()
     {
-        if (falseClicked == false)
+        if (trueClicked == false && falseClicked == false && callOne == false)
         {
             falseClicked = true;
             anim.SetTrigger("False");

@@ -88,7 +88,7 @@ public class QuizManagerHard : MonoBehaviour
         }
         else
         {
-            // Makes sure the timeout sound plays at most once for this question.
+            // Lets this question take one answer or one timeout, and the timeout sound once.
             callOne = false ;
             setQuestion();
         }
@@ -145,6 +145,9 @@ public class QuizManagerHard : MonoBehaviour
 
     public void Aclicked()
     {
+        // One answer per question, and none once time is up: callOne is set by the first.
+        if (callOne) return;
+        callOne = true;
         if (currentQues.AisTrue)
         {
             resultText.text = "Correct";
@@ -166,6 +169,8 @@ public class QuizManagerHard : MonoBehaviour
     }
     public void Bclicked()
     {
+        if (callOne) return;
+        callOne = true;
         if (currentQues.BisTrue)
         {
             resultText.text = "Correct";
@@ -186,6 +191,8 @@ public class QuizManagerHard : MonoBehaviour
     }
     public void Cclicked()
     {
+        if (callOne) return;
+        callOne = true;
         if (currentQues.CisTrue)
 
         {
@@ -208,6 +215,8 @@ public class QuizManagerHard : MonoBehaviour
 
     public void Dclicked()
     {
+        if (callOne) return;
+        callOne = true;
         if (currentQues.DisTrue)
         {
             resultText.text = "Correct";

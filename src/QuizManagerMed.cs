@@ -134,6 +134,9 @@ public class QuizManagerMed : MonoBehaviour
 
     public void Aclicked()
     {
+        // One answer per question, and none once time is up: callOne is set by the first.
+        if (callOne) return;
+        callOne = true;
         if (currentQuestion.AisTrue)
 
         {
@@ -157,6 +160,8 @@ public class QuizManagerMed : MonoBehaviour
 
     public void Bclicked()
     {
+        if (callOne) return;
+        callOne = true;
         if (currentQuestion.BisTrue)
         {
             resultText.text = "Correct!";
@@ -178,6 +183,8 @@ public class QuizManagerMed : MonoBehaviour
 
     public void Cclicked()
     {
+        if (callOne) return;
+        callOne = true;
         if (currentQuestion.CisTrue)
         {
             resultText.text = "Correct!";

@@ -48,6 +48,8 @@ public class QuizGameManagerTests : EngineTest
         {
             bool right = i < 7;
             if (AskedTrue == right) Quiz.userSelectTrue(); else Quiz.userSelectFalse();
+            // A second tap, on the other button, answers nothing.
+            if (AskedTrue == right) Quiz.userSelectFalse(); else Quiz.userSelectTrue();
             Host.Run(1.1f);
         }
         QuizGameManager done = Quiz;

@@ -20,9 +20,11 @@ public class RoundQuizTests : EngineTest
         Med(10);
         QuizManagerMed q = Object.FindObjectOfType<QuizManagerMed>();
         Answer(false);
+        Answer(true);
         Assert.Equal("Oops!", q.resultText.text);
         NextLoad();
         q = Object.FindObjectOfType<QuizManagerMed>();
+        Answer(true);
         Answer(true);
         Assert.Equal("Correct!", q.resultText.text);
         NextLoad();
@@ -51,7 +53,10 @@ public class RoundQuizTests : EngineTest
 
         SceneManager.LoadScene("Hard");
         Host.Step();
-        Play(3, 10);
+        Answer(true);
+        Answer(true);
+        NextLoad();
+        Play(2, 9);
         Assert.Equal("3/10", fin.score.text);
         Assert.Equal("000", Stars);
         Assert.Equal(3, PlayerPrefs.GetInt("D5score"));
