@@ -189,10 +189,11 @@ public class SumshapeController : MonoBehaviour
     {
 
 
-        // For grade 5, scores was already set in checkNode. Reading correctCount here would drop
-        // the first activity's points.
+        // For grade 5 the total is the first activity's stored score plus this one's, as checkNode
+        // sets it, so a timeout counts the right answers too.
         if(PlayerStats.grade == 5)
         {
+            scores = scoreForG5 + fl.GetIntegerVariable("correctCount");
         }
         else
         {

@@ -193,6 +193,8 @@ public class PuzzleSumshapeTests : EngineTest
         Host.Run(1.1f);
         Assert.True(S.finishedPanel.activeSelf);
         Assert.Equal("00:00", S.timerText.text);
+        Assert.Equal("9/30", S.gameScore.text);
+        Assert.Equal(9, PlayerPrefs.GetInt("D9score"));
     }
 }
 
