@@ -31,18 +31,20 @@ public class pieceDropHandler : MonoBehaviour, IDropHandler {
             position = Camera.main.ScreenToWorldPoint(vector);
 
             // Acts only on the frame the single touch ends, while pieces are still left to place.
-            if (Input.GetTouch(0).phase == TouchPhase.Ended && !RectTransformUtility.RectangleContainsScreenPoint(invPanel, position) && pieces.Count > 0)
+            if (Input.GetTouch(0).phase == TouchPhase.Ended && !RectTransformUtility.RectangleContainsScreenPoint(invPanel, vector) && pieces.Count > 0)
             {
+                temp = null;
                 for (int i = 0; i < pieces.Count; i++)
                 {
-                    // Matched by object name, so two entries with the same name would both be
-                    // removed in one drop.
+                    // Matched by object name, so two entries with the same name are both removed
+                    // in one drop.
                     if (pieces[i].gameObject.name == eventData.pointerEnter.gameObject.name)
                     {
                         // Hides the source picture so it cannot be dragged in again.
                         eventData.pointerEnter.gameObject.transform.GetComponent<Image>().enabled = false;
                         temp = pieces[i];
                         pieces.RemoveAt(i);
+                        i--;
                     }
                 }
                 foreach (GameObject g in pieces)
@@ -50,8 +52,10 @@ public class pieceDropHandler : MonoBehaviour, IDropHandler {
                     Debug.Log(g.name);
                 }
 
-                // Spawns at the touch point converted to world space, using this panel's rotation.
-                Instantiate(temp, position, transform.rotation);
+                // Spawns at the touch point converted to world space, using this panel's rotation;
+                // a name with no entry spawns nothing.
+                if (temp != null)
+                    Instantiate(temp, position, transform.rotation);
                 eventData = null;
             }
         }

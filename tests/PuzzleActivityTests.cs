@@ -163,6 +163,9 @@ public class PuzzlePieceTests : EngineTest
         Assert.Equal(new Vector3(300, 0), GameObject.Find("gear(Clone)").transform.position);
         Assert.False(picture.enabled);
         Assert.Equal(new[] { "wheel" }, drop.pieces.Select(p => p.name));
+        GameObject.Find("gear(Clone)").name = "placed";
+        DragTo(300, TouchPhase.Ended);
+        Assert.Null(GameObject.Find("gear(Clone)"));
     }
 
     [Theory]
