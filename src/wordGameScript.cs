@@ -55,6 +55,10 @@ public class wordGameScript : MonoBehaviour
     PictureWord CurrentPic;
 
     public static int wordPicScoring;
+    /// <summary>
+    /// The drill whose round the static pools and score hold.
+    /// </summary>
+    static string roundDrill;
     public string answer;
 
     public string answer2; 
@@ -65,6 +69,14 @@ public class wordGameScript : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        // Another drill starts a round of its own, so a drill left midway leaves nothing behind.
+        if (roundDrill != DrillStatic.drillName)
+        {
+            roundDrill = DrillStatic.drillName;
+            unansweredQuestion = null;
+            answeredQuestion.Clear();
+            wordPicScoring = 0;
+        }
         wordPicScore.text =  wordPicScoring +"/" + numberOfQuestion;
 
 
@@ -167,8 +179,11 @@ public class wordGameScript : MonoBehaviour
 
         // The two parts are joined with no space, e.g. "SUN" + "FLOWER" gives "SUNFLOWER".
         string Answer = answer + string.Empty + answer2;
-        if (PlayerAnswer == Answer)
+        // Once time is up (callOnce) the answer no longer scores.
+        if (PlayerAnswer == Answer && callOnce == false)
         {
+            // The question is over, so the countdown stops and cannot time it out.
+            isFinished = true;
             FindObjectOfType<AudioManager>().Play("Correct");
 
             wordPicScoring++;

@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 using static RoundScenes;
 using Object = UnityEngine.Object;
@@ -11,9 +12,16 @@ public class RoundWordTests : EngineTest
     public void WordRoundScoresAFullRightAnswerSavesD10AndProceeds()
     {
         PlayerStats.grade = 5;
-        DrillStatic.drillName = "D10";
+        // A drill left midway, after one right answer, leaves nothing to the next one.
+        DrillStatic.drillName = "D12";
         Word(2, 2);
+        Answer(true);
+        NextLoad();
+        DrillStatic.drillName = "D10";
+        SceneManager.LoadScene("Word");
+        Host.Step();
         wordGameScript w = Object.FindObjectOfType<wordGameScript>();
+        Assert.Equal("0/2", w.wordPicScore.text);
         Assert.Equal(5, w.answerHolder.Count);
         Type("SU");
         Assert.Equal("SU", Slots(w));
@@ -21,7 +29,10 @@ public class RoundWordTests : EngineTest
         Type("NUP");
         NextLoad();
         Assert.Equal("1/2", Object.FindObjectOfType<wordGameScript>().wordPicScore.text);
-        Play(false);
+        // Spelt right after the time is up: it does not score.
+        Host.Run(6.1f);
+        Answer(true);
+        NextLoad();
         Assert.Equal("1/2", fin.score.text);
         Assert.Equal("001", Stars);
         Assert.Equal(1, PlayerPrefs.GetInt("D10score"));
