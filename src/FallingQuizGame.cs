@@ -39,6 +39,10 @@ public class FallingQuizGame : MonoBehaviour
     /// finished panel instead of a question.
     /// </summary>
     static List<FallingQuestions> answeredQuestion = new List<FallingQuestions>();
+    /// <summary>
+    /// The drill whose round the static pools and score hold.
+    /// </summary>
+    static string roundDrill;
     [SerializeField] private Text Answer;
     [SerializeField] private Text falseAnswer;
     bool answerClicked;
@@ -65,6 +69,15 @@ public class FallingQuizGame : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        // Another drill starts a round of its own from this scene's questions, whatever the last
+        // drill left in the pool.
+        if (roundDrill != DrillStatic.drillName)
+        {
+            roundDrill = DrillStatic.drillName;
+            unansweredQuestion = null;
+            answeredQuestion.Clear();
+            FallingScore = 0;
+        }
         trueClicked = false;
         falseClicked = false;
         scoreText.text = "SCORE: " + FallingScore + " / 10";

@@ -86,8 +86,15 @@ public class RoundQuizTests : EngineTest
     public void FallingRoundJudgesButtonsOneToSixAndASecondTapDoesNotScore()
     {
         PlayerStats.grade = 4;
-        DrillStatic.drillName = "D2";
+        // A drill left after one right answer leaves neither score nor questions to the next one.
+        DrillStatic.drillName = "D1";
         Falling(10);
+        Answer(true);
+        NextLoad();
+        DrillStatic.drillName = "D2";
+        SceneManager.LoadScene("Falling");
+        Host.Step();
+        Assert.Equal("SCORE: 0 / 10", Object.FindObjectOfType<FallingQuizGame>().scoreText.text);
         for (int i = 0; i < 10; i++)
         {
             Answer(true);
