@@ -30,6 +30,7 @@ public class LogicFormGame : MonoBehaviour
     public float setTime;
     static List<ArrangePic> answeredArrange = new List<ArrangePic>();
     int counter;
+    bool answered;
     public enum ModuleState { Lesson, Drill }
     public ModuleState MS;
     public enum LessonState { ArrangePic, ArrangeFlow }
@@ -141,6 +142,10 @@ public class LogicFormGame : MonoBehaviour
     }
 
     public void submitAnswer() {
+        // After a right answer the reload is on its way, so a second submit does nothing.
+        if (answered) {
+            return;
+        }
         string swapnames = string.Empty;
         for (int i = 0; i < holder.childCount; i++) {
             swapnames += holder.GetChild(i).name;
@@ -150,6 +155,7 @@ public class LogicFormGame : MonoBehaviour
             Instantiate(starPop, transform.position, starPop.transform.rotation);
             FindObjectOfType<AudioManager>().Play("Correct");
             // The scene reloads after 2 seconds, and Start then shows the next question.
+            answered = true;
             StartCoroutine(transitionToNextQ());
             if (MS == ModuleState.Drill) {
                 scoreLogicForm++;

@@ -22,6 +22,7 @@ public class RoundLogicFormTests : EngineTest
             Assert.True(Make.Playing("invalid"));
             Answer(true);
             Assert.True(Make.Playing("Correct"));
+            Answer(true);
             NextLoad();
         }
         Assert.Equal("2/2", fin.score.text);
