@@ -32,9 +32,9 @@ public class moveMiniRanger : MonoBehaviour
 
     void FixedUpdate()
     {
-        // Runs only after checkAnswer sets submit, and stops once every entry of numArr has been
-        // used.
-        if (moving && indexNum < numArr.Length  && submit)
+        // Runs only after checkAnswer sets submit, and stops once the step of numArr's last entry
+        // is done.
+        if (moving && indexNum <= numArr.Length  && submit)
         {
         
         
@@ -45,11 +45,12 @@ public class moveMiniRanger : MonoBehaviour
             Debug.Log(x);
 
             // After travelling more than 120 units from the last stop, the mover consumes the next
-            // numArr entry.
+            // numArr entry, if one is left.
             if (x > 120)
             {
                 moving = false;
-                StartCoroutine(callOncePlus(numArr[indexNum]));
+                if (indexNum < numArr.Length)
+                    StartCoroutine(callOncePlus(numArr[indexNum]));
             }
         }else if(!moving && indexNum < numArr.Length && submit)
         {

@@ -83,10 +83,13 @@ public class PuzzleTokenTests : EngineTest
         Host.Run(4.1f);
         Assert.InRange(t.localPosition.x, 120, 122);
         Assert.Equal(1, t.right.y, 3);
-        Host.Run(6);
+        Host.Run(4);
         Assert.InRange(t.localPosition.x, 120, 122);
         Assert.InRange(t.localPosition.y, 120, 122);
         Assert.Equal(1, t.right.x, 3);
+        Host.Run(4.1f);
+        Assert.InRange(t.localPosition.x, 240, 244);
+        Assert.InRange(t.localPosition.y, 120, 122);
         Vector3 end = t.localPosition;
         Host.Run(2);
         Assert.Equal(end, t.localPosition);
