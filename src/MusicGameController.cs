@@ -98,6 +98,9 @@ public class MusicGameController : MonoBehaviour
 
     public void submit()
     {
+        // While the right answer's tune plays, the answer is already being taken.
+        if (s.isPlaying)
+            return;
         FindObjectOfType<AudioManager>().Stop("LHBG");
 
         StartCoroutine(playSong());
