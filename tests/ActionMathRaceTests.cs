@@ -120,6 +120,7 @@ public class ActionMathRaceTests : EngineTest
     [Theory]
     [InlineData(4, "D25")]
     [InlineData(5, "D28")]
+    [InlineData(6, "D28")]
     public void DrillScoresRightAnswersSavesAndSounds(int grade, string drill)
     {
         PlayerStats.grade = grade;
