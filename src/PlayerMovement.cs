@@ -31,7 +31,7 @@ public class PlayerMovement : MonoBehaviour
                 float ver = Input.GetAxis("Mouse Y");
                 handleMovement(hori,ver);
             }
-            // Mouse and touch are both read, so both can move the player in the same step.
+            // Mouse and touch are both read, so both can move the player in the same frame.
             if(Input.touchCount>0){
                 Vector2 touchDeltaPosition;
                 Touch touch = Input.GetTouch(0);

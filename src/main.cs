@@ -302,7 +302,7 @@ public class RacingRaider : MonoBehaviour
         hp.value = ep;
     }
     public void minusGas(float x){
-        // Each frame's drain is subtracted whole, so a full tank of 100 drained at 30 a second
+        // Each frame's drain is subtracted unrounded, so a full tank of 100 drained at 30 a second
         // runs out after about 3.3 seconds at any frame rate.
         ep -= x;
         hp.value = ep;
