@@ -73,7 +73,7 @@ public class FadingQuizGame : MonoBehaviour
     public GameObject star1;
     public GameObject star2;
     public GameObject star3;
-    bool callOne;
+    bool callOnce;
     [SerializeField] float timeBetweenQuestions = 1f;
 
     // Start is called before the first frame update
@@ -95,7 +95,7 @@ public class FadingQuizGame : MonoBehaviour
         }
         else
         {
-            callOne = false;
+            callOnce = false;
             setterForEasy();
             fl.ExecuteBlock("New Block1");
         }
@@ -117,9 +117,9 @@ public class FadingQuizGame : MonoBehaviour
             {
                 // Plays the timeout sound once although this branch runs every frame until the
                 // reload.
-                if(!callOne){
+                if(!callOnce){
                    FindObjectOfType<AudioManager>().Play("invalid");
-                   callOne = true;
+                   callOnce = true;
                 }
                 
                  StartCoroutine(transitionToNextQuestion());

@@ -63,7 +63,7 @@ public class FallingQuizGame : MonoBehaviour
     public GameObject star1;
     public GameObject star2;
     public GameObject star3;
-    bool callOne;
+    bool callOnce;
     [SerializeField] float timeBetweenQuestions = 1f;
 
     // Start is called before the first frame update
@@ -96,7 +96,7 @@ public class FallingQuizGame : MonoBehaviour
         }
         else
         {
-            callOne = false;
+            callOnce = false;
             setterForEasy();
             fl.ExecuteBlock("New Block1");
         }
@@ -116,11 +116,11 @@ public class FallingQuizGame : MonoBehaviour
             }
             else
             {
-                // Update keeps reaching this branch every frame after timeout, so callOne limits
+                // Update keeps reaching this branch every frame after timeout, so callOnce limits
                 // the sound to once.
-                if(!callOne){
+                if(!callOnce){
                    FindObjectOfType<AudioManager>().Play("invalid");
-                   callOne = true;
+                   callOnce = true;
                 }
                 
                 // Starts a new coroutine every frame until the reload happens; each one removes

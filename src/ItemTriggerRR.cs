@@ -16,7 +16,7 @@ public class ItemTriggerRR : MonoBehaviour
         parts2
     }
 
-    private GameObject toUse;
+    private GameObject controlHolder;
     public Stats status;
 
     void Start()
@@ -24,16 +24,16 @@ public class ItemTriggerRR : MonoBehaviour
         if (status == Stats.parts)
         {
             // Cache the ControlHolder once at start so the trigger handlers don't search the scene
-            // on every hit. If no such object exists, toUse stays null and a parts or parts2
+            // on every hit. If no such object exists, controlHolder stays null and a parts or parts2
             // trigger will throw when the player touches it.
             if(GameObject.Find("ControlHolder") != null)
-                toUse = GameObject.Find("ControlHolder");
+                controlHolder = GameObject.Find("ControlHolder");
         }
 
         if (status == Stats.parts2)
         {
             if (GameObject.Find("ControlHolder") != null)
-                toUse = GameObject.Find("ControlHolder");
+                controlHolder = GameObject.Find("ControlHolder");
         }
     }
 
@@ -121,7 +121,7 @@ public class ItemTriggerRR : MonoBehaviour
                             {
                                 // The position is handed over before Destroy, which takes effect
                                 // at the end of the frame, so transform is still valid here.
-                                toUse.GetComponent<FindHidden>().itemCountAdd(this.transform.position);
+                                controlHolder.GetComponent<FindHidden>().itemCountAdd(this.transform.position);
                                 Destroy(gameObject);
                             }
                         }
@@ -130,7 +130,7 @@ public class ItemTriggerRR : MonoBehaviour
                         {
                             if (others.gameObject.tag == "Player")
                             {
-                                toUse.GetComponent<FallingItemGame>().itemCountAdd(this.transform.position);
+                                controlHolder.GetComponent<FallingItemGame>().itemCountAdd(this.transform.position);
                                 Destroy(gameObject);
                             }
 
@@ -138,7 +138,7 @@ public class ItemTriggerRR : MonoBehaviour
                             // the same spot rather than counted.
                             if(others.gameObject.tag == "BreakableFloor")
                             {
-                                toUse.GetComponent<FallingItemGame>().spawnDrop(this.transform.position);
+                                controlHolder.GetComponent<FallingItemGame>().spawnDrop(this.transform.position);
                                 Destroy(gameObject);
                             }
 

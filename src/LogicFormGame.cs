@@ -15,7 +15,7 @@ public class LogicFormGame : MonoBehaviour
     public ArrangePic[] arrpic;
     [SerializeField]
     static List<ArrangePic> unansweredArrange;
-    private ArrangePic currengQuestion;
+    private ArrangePic currentQuestion;
     public Transform holder;
     public string answer;
     public List<int> numberList;
@@ -82,22 +82,22 @@ public class LogicFormGame : MonoBehaviour
     }
     private void getRandomQuestion() {
         int randpoint = Random.Range(0, unansweredArrange.Count);
-        currengQuestion = unansweredArrange[randpoint];
+        currentQuestion = unansweredArrange[randpoint];
         if (LS == LessonState.ArrangePic) {
             // Holder must not have more children than the question has images.
-            for (int i = 0; i < (int)holder.childCount; i++) {
-                (holder.GetChild(i)).gameObject.GetComponent<Image>().sprite = currengQuestion.images[i];
+            for (int i = 0; i < holder.childCount; i++) {
+                (holder.GetChild(i)).gameObject.GetComponent<Image>().sprite = currentQuestion.images[i];
 
             }
         }
         if (LS == LessonState.ArrangePic) {
-            for (int i = 0; i < (int)holder.childCount; i++) {
-                (holder.GetChild(i)).gameObject.GetComponent<Image>().sprite = currengQuestion.images[i];
+            for (int i = 0; i < holder.childCount; i++) {
+                (holder.GetChild(i)).gameObject.GetComponent<Image>().sprite = currentQuestion.images[i];
             }
         }
         // Moving the question to answeredArrange stops it repeating within a round.
-        answeredArrange.Add(currengQuestion);
-        unansweredArrange.Remove(currengQuestion);
+        answeredArrange.Add(currentQuestion);
+        unansweredArrange.Remove(currentQuestion);
     }
     private void setQuestion() {
         if (unansweredArrange == null || unansweredArrange.Count == 0) {
@@ -116,7 +116,7 @@ public class LogicFormGame : MonoBehaviour
     }
 
     private void imageRandomizer() {
-        string wowandsowow = string.Empty;
+        string shuffledOrder = string.Empty;
         for (int i = 0; i < holder.childCount; i++) {
             numberList.Add(i);
         }
@@ -126,12 +126,12 @@ public class LogicFormGame : MonoBehaviour
         }
 
         for (int i = 0; i < holder.childCount; i++) {
-            wowandsowow += holder.GetChild(i).name;
+            shuffledOrder += holder.GetChild(i).name;
         }
 
         // answer is the child names joined in the solved order. Shuffling again stops the puzzle
         // from starting already solved.
-        if (wowandsowow != string.Empty && wowandsowow == answer) {
+        if (shuffledOrder != string.Empty && shuffledOrder == answer) {
             imageRandomizer();
         }
     }

@@ -36,9 +36,9 @@ public class NoteActivator : MonoBehaviour
                 {
                     // Score and item counts go through JamGameController, read, incremented and
                     // written back.
-                    int tempor = jamGameHolder.GetComponent<JamGameController>().jamScoreGetter();
-                tempor++;
-                jamGameHolder.GetComponent<JamGameController>().jamScoreSetter(tempor);
+                    int jamScore = jamGameHolder.GetComponent<JamGameController>().jamScoreGetter();
+                jamScore++;
+                jamGameHolder.GetComponent<JamGameController>().jamScoreSetter(jamScore);
 
                     jamGameHolder.GetComponent<JamGameController>().effectsPopper(gameObject.transform);
                 }
@@ -46,10 +46,10 @@ public class NoteActivator : MonoBehaviour
                 
 
 
-                int tempItem = jamGameHolder.GetComponent<JamGameController>().itemCounterGetter();
-                tempItem++;
-                Debug.Log(tempItem);
-                jamGameHolder.GetComponent<JamGameController>().itemCounterSetter(tempItem);
+                int itemCount = jamGameHolder.GetComponent<JamGameController>().itemCounterGetter();
+                itemCount++;
+                Debug.Log(itemCount);
+                jamGameHolder.GetComponent<JamGameController>().itemCounterSetter(itemCount);
                 
 
             }

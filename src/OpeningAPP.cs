@@ -13,13 +13,13 @@ public class OpeningAPP : MonoBehaviour
         string link = "kr.co.rallalio.altino";
 
         AndroidJavaClass UnityPlayerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject currentAcivity = UnityPlayerClass.GetStatic<AndroidJavaObject>("currentActivity");
-        AndroidJavaObject LaunchInent = currentAcivity.Call<AndroidJavaObject>("getPackageManager");
+        AndroidJavaObject currentActivity = UnityPlayerClass.GetStatic<AndroidJavaObject>("currentActivity");
+        AndroidJavaObject packageManager = currentActivity.Call<AndroidJavaObject>("getPackageManager");
         AndroidJavaObject intent = null;
         
         try
         {
-            intent = LaunchInent.Call<AndroidJavaObject>("getLaunchIntentForPackage", link);
+            intent = packageManager.Call<AndroidJavaObject>("getLaunchIntentForPackage", link);
         }
         catch(System.Exception)
         {
@@ -35,14 +35,14 @@ public class OpeningAPP : MonoBehaviour
         }
         else
         {
-            currentAcivity.Call("startActivity", intent);
+            currentActivity.Call("startActivity", intent);
         }
 
         // The Java-side references are released whichever branch ran. The intent is released only
         // if one was obtained.
         UnityPlayerClass.Dispose();
-        currentAcivity.Dispose();
-        LaunchInent.Dispose();
+        currentActivity.Dispose();
+        packageManager.Dispose();
         if (intent != null)
         {
             intent.Dispose();

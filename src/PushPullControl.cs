@@ -53,9 +53,9 @@ public class PushPullControl : MonoBehaviour {
         if(UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetButtonDown("throw")) {
             // A hit on the notBox layers at the hold point blocks pickup, so the box is never
             // snapped into a wall.
-            bool allow = Physics2D.OverlapPoint(holdpoint.position, notBox);//checks point
+            bool blocked = Physics2D.OverlapPoint(holdpoint.position, notBox);//checks point
             Physics2D.queriesStartInColliders = false;
-            if(!isCarry && !allow && !PlayerStats.grabbed) {
+            if(!isCarry && !blocked && !PlayerStats.grabbed) {
                 hit = Physics2D.Raycast(transform.position, Vector2.right * transform.localScale.x, distance, layMask);//position,direction,distance,layer mask
                 if(hit.collider != null && hit.collider.tag == "Grabbable") {
                     PlayerStats.grabbed = false;
@@ -89,9 +89,9 @@ public class PushPullControl : MonoBehaviour {
         }
         // Z is the keyboard version of the throw button and must stay in step with it.
         if(Input.GetKeyDown(KeyCode.Z)) {
-            bool allow = Physics2D.OverlapPoint(holdpoint.position, notBox);//checks point
+            bool blocked = Physics2D.OverlapPoint(holdpoint.position, notBox);//checks point
             Physics2D.queriesStartInColliders = false;
-            if(!isCarry && !allow && !PlayerStats.grabbed) {
+            if(!isCarry && !blocked && !PlayerStats.grabbed) {
                 hit = Physics2D.Raycast(transform.position, Vector2.right * transform.localScale.x, distance, layMask);//position,direction,distance,layer mask
                 if(hit.collider != null && hit.collider.tag == "Grabbable") {
                     PlayerStats.grabbed = false;

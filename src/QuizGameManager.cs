@@ -20,7 +20,7 @@ public class QuizGameManager : MonoBehaviour
     public GameObject star1;
     public GameObject star2;
     public GameObject star3;
-    bool callOne;
+    bool callOnce;
 
     // Game Variables
     [Space]
@@ -103,7 +103,7 @@ public class QuizGameManager : MonoBehaviour
         }
         else
         {
-            callOne = false;
+            callOnce = false;
             setterForEasy();
         }
     }
@@ -124,10 +124,10 @@ public class QuizGameManager : MonoBehaviour
             {
                 // Plays the timeout sound only once, since this branch runs on every frame until
                 // the scene reloads.
-                if (callOne == false)
+                if (callOnce == false)
                 {
                     FindObjectOfType<AudioManager>().Play("invalid");
-                    callOne = true;
+                    callOnce = true;
                 }
                 StartCoroutine(transitionToNextQuestion());
             }
@@ -215,9 +215,9 @@ public class QuizGameManager : MonoBehaviour
 
     public void userSelectTrue()
     {
-        // Either flag, or the timeout's callOne, blocks further taps from scoring or starting a
+        // Either flag, or the timeout's callOnce, blocks further taps from scoring or starting a
         // second transition.
-        if (trueClicked == false && falseClicked == false && callOne == false)
+        if (trueClicked == false && falseClicked == false && callOnce == false)
         {
             trueClicked = true;
             anim.SetTrigger("True");
@@ -239,7 +239,7 @@ public class QuizGameManager : MonoBehaviour
 
     public void userSelectFalse()
     {
-        if (trueClicked == false && falseClicked == false && callOne == false)
+        if (trueClicked == false && falseClicked == false && callOnce == false)
         {
             falseClicked = true;
             anim.SetTrigger("False");

@@ -71,7 +71,7 @@ public class QuizManagerHard : MonoBehaviour
     public Text timertxt;
     public float countDownTimer;
 
-    bool callOne;
+    bool callOnce;
 
     int starCount;
 
@@ -89,7 +89,7 @@ public class QuizManagerHard : MonoBehaviour
         else
         {
             // Lets this question take one answer or one timeout, and the timeout sound once.
-            callOne = false ;
+            callOnce = false ;
             setQuestion();
         }
         
@@ -114,10 +114,10 @@ public class QuizManagerHard : MonoBehaviour
             {
                 // After time runs out, the sound plays once, but the transition keeps being
                 // started each frame until the reload happens.
-                if (callOne == false)
+                if (callOnce == false)
                 {
                     FindObjectOfType<AudioManager>().Play("invalid");
-                    callOne = true;
+                    callOnce = true;
                 }
 
                 StartCoroutine(transitionToNextQuestion());
@@ -145,9 +145,9 @@ public class QuizManagerHard : MonoBehaviour
 
     public void Aclicked()
     {
-        // One answer per question, and none once time is up: callOne is set by the first.
-        if (callOne) return;
-        callOne = true;
+        // One answer per question, and none once time is up: callOnce is set by the first.
+        if (callOnce) return;
+        callOnce = true;
         if (currentQues.AisTrue)
         {
             resultText.text = "Correct";
@@ -169,8 +169,8 @@ public class QuizManagerHard : MonoBehaviour
     }
     public void Bclicked()
     {
-        if (callOne) return;
-        callOne = true;
+        if (callOnce) return;
+        callOnce = true;
         if (currentQues.BisTrue)
         {
             resultText.text = "Correct";
@@ -191,8 +191,8 @@ public class QuizManagerHard : MonoBehaviour
     }
     public void Cclicked()
     {
-        if (callOne) return;
-        callOne = true;
+        if (callOnce) return;
+        callOnce = true;
         if (currentQues.CisTrue)
 
         {
@@ -215,8 +215,8 @@ public class QuizManagerHard : MonoBehaviour
 
     public void Dclicked()
     {
-        if (callOne) return;
-        callOne = true;
+        if (callOnce) return;
+        callOnce = true;
         if (currentQues.DisTrue)
         {
             resultText.text = "Correct";

@@ -62,7 +62,7 @@ public class QuizManagerMed : MonoBehaviour
     public bool isFinished;
     public Text timertxt;
     public float countDownTimer;
-    private bool callOne;
+    private bool callOnce;
 
     int starCount;
 
@@ -80,7 +80,7 @@ public class QuizManagerMed : MonoBehaviour
         }
         else
         {
-            callOne = false;
+            callOnce = false;
             setQuestion();
         }
 
@@ -103,10 +103,10 @@ public class QuizManagerMed : MonoBehaviour
 
                 // The timeout sound plays once, and the transition is started again on each frame
                 // until the reload.
-                if (callOne == false)
+                if (callOnce == false)
                 {
                     FindObjectOfType<AudioManager>().Play("invalid");
-                    callOne = true;
+                    callOnce = true;
                 }
 
                 StartCoroutine(transitionToNextQuestion());
@@ -134,9 +134,9 @@ public class QuizManagerMed : MonoBehaviour
 
     public void Aclicked()
     {
-        // One answer per question, and none once time is up: callOne is set by the first.
-        if (callOne) return;
-        callOne = true;
+        // One answer per question, and none once time is up: callOnce is set by the first.
+        if (callOnce) return;
+        callOnce = true;
         if (currentQuestion.AisTrue)
 
         {
@@ -160,8 +160,8 @@ public class QuizManagerMed : MonoBehaviour
 
     public void Bclicked()
     {
-        if (callOne) return;
-        callOne = true;
+        if (callOnce) return;
+        callOnce = true;
         if (currentQuestion.BisTrue)
         {
             resultText.text = "Correct!";
@@ -183,8 +183,8 @@ public class QuizManagerMed : MonoBehaviour
 
     public void Cclicked()
     {
-        if (callOne) return;
-        callOne = true;
+        if (callOnce) return;
+        callOnce = true;
         if (currentQuestion.CisTrue)
         {
             resultText.text = "Correct!";

@@ -13,7 +13,7 @@ public class moveMiniRanger : MonoBehaviour
     public Image img;
     bool moving;
     public RectTransform finish;
-    float x;
+    float distance;
     float gapFinish;
     Quaternion xQ;
     Vector3 newPos;
@@ -38,24 +38,23 @@ public class moveMiniRanger : MonoBehaviour
         {
         
         
-            x = Vector3.Distance(newPos, img.GetComponent<RectTransform>().localPosition);
+            distance = Vector3.Distance(newPos, img.GetComponent<RectTransform>().localPosition);
             img.GetComponent<RectTransform>().localPosition +=
                     img.GetComponent<RectTransform>().right * (30 * Time.deltaTime);
 
-            Debug.Log(x);
+            Debug.Log(distance);
 
             // After travelling more than 120 units from the last stop, the mover consumes the next
             // numArr entry, if one is left.
-            if (x > 120)
+            if (distance > 120)
             {
                 moving = false;
                 if (indexNum < numArr.Length)
-                    StartCoroutine(callOncePlus(numArr[indexNum]));
+                    StartCoroutine(nextStep(numArr[indexNum]));
             }
         }else if(!moving && indexNum < numArr.Length && submit)
         {
-            int val = numArr[indexNum];
-            StartCoroutine( callOncePlus(val));
+            StartCoroutine(nextStep(numArr[indexNum]));
         }
     }
     void moveUp()
@@ -81,7 +80,7 @@ public class moveMiniRanger : MonoBehaviour
         Quaternion newQ;
         Quaternion xQ = img.rectTransform.rotation;
         newQ = Quaternion.Euler(new Vector3(xQ.x, img.rectTransform.rotation.y, 90));
-        img.rectTransform.rotation = Quaternion.Lerp(img.rectTransform.rotation, newQ, 1 * Time.deltaTime);
+        img.rectTransform.rotation = Quaternion.Lerp(img.rectTransform.rotation, newQ, Time.deltaTime);
     }
 
     void moveToken(int place)
@@ -93,11 +92,11 @@ public class moveMiniRanger : MonoBehaviour
             // in fixed steps until it passes limit.
             while (!done)
             {
-                x = Vector3.Distance(newPos, img.GetComponent<RectTransform>().localPosition);
+                distance = Vector3.Distance(newPos, img.GetComponent<RectTransform>().localPosition);
                 img.GetComponent<RectTransform>().localPosition +=
                 img.GetComponent<RectTransform>().right * (10 * Time.deltaTime);
 
-                if (x > limit)
+                if (distance > limit)
                 {
                     newPos = new Vector3(img.GetComponent<RectTransform>().localPosition.x,
                       img.GetComponent<RectTransform>().localPosition.y, img.GetComponent<RectTransform>().localPosition.z);
@@ -119,14 +118,14 @@ public class moveMiniRanger : MonoBehaviour
         indexNum = 0;
     }
 
-    IEnumerator callOncePlus(int num)
+    IEnumerator nextStep(int num)
     {
 
         if (num == 2)
         {
             img.GetComponent<RectTransform>().Rotate(0, 0, 90);
             Debug.Log("Enter 2");
-            // limit is read only by moveToken; callOncePlus sets 90 after a turn of 90 degrees and
+            // limit is read only by moveToken; nextStep sets 90 after a turn of 90 degrees and
             // 120 after a turn back.
             limit = 90;
         
