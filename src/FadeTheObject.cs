@@ -134,7 +134,7 @@ public class FadingQuizGame : MonoBehaviour
         // The pool is refilled only when exhausted, so every question is shown before any repeats.
         if (unansweredQuestion == null || unansweredQuestion.Count == 0)
         {
-            unansweredQuestion = question.ToList<FadingQuestions>();
+            unansweredQuestion = question.ToList();
         }
         getRandomQuestion(); 
         

@@ -138,7 +138,7 @@ public class FallingQuizGame : MonoBehaviour
         // indexing it throws.
         if (unansweredQuestion == null || unansweredQuestion.Count == 0)
         {
-            unansweredQuestion = question.ToList<FallingQuestions>();
+            unansweredQuestion = question.ToList();
         }
         getRandomQuestion(); 
         

@@ -173,8 +173,7 @@ public class JamGameController : MonoBehaviour
 
     public void effectsPopper(Transform pos)
     {
-        GameObject ball;
-        ball = Instantiate(popper, pos.position, popper.transform.rotation);
+        Instantiate(popper, pos.position, popper.transform.rotation);
     }
 
     public void checkItemCount()
@@ -223,229 +222,229 @@ public class JamGameController : MonoBehaviour
         if (myGameState == GameState.Drill)
         {
             yield return new WaitForSeconds(1);
-            GameObject ae = Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
+            Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
 
             yield return new WaitForSeconds(0.5f);
-            GameObject bet = Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
+            Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject ze = Instantiate(keyNotes[1], DropperPos[1].transform.position, keyNotes[1].transform.rotation);
+            Instantiate(keyNotes[1], DropperPos[1].transform.position, keyNotes[1].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject ve = Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
+            Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject gee = Instantiate(keyNotes[3], DropperPos[3].transform.position, keyNotes[3].transform.rotation);
+            Instantiate(keyNotes[3], DropperPos[3].transform.position, keyNotes[3].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject jay = Instantiate(keyNotes[2], DropperPos[2].transform.position, keyNotes[2].transform.rotation);
+            Instantiate(keyNotes[2], DropperPos[2].transform.position, keyNotes[2].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject bj = Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
+            Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject bj2 = Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
+            Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject ks = Instantiate(keyNotes[1], DropperPos[1].transform.position, keyNotes[1].transform.rotation);
+            Instantiate(keyNotes[1], DropperPos[1].transform.position, keyNotes[1].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject ks2 = Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
+            Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject oe = Instantiate(keyNotes[4], DropperPos[4].transform.position, keyNotes[4].transform.rotation);
+            Instantiate(keyNotes[4], DropperPos[4].transform.position, keyNotes[4].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject oe2 = Instantiate(keyNotes[3], DropperPos[3].transform.position, keyNotes[3].transform.rotation);
+            Instantiate(keyNotes[3], DropperPos[3].transform.position, keyNotes[3].transform.rotation);
 
             // The 2 s pause splits the chart into phrases. Lesson mode plays the first two phrases
             // (24 notes); Drill mode repeats both phrases, for 48 notes in all.
             yield return new WaitForSeconds(2f);
-            GameObject aa = Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
+            Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject aa2 = Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
+            Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject ww = Instantiate(keyNotes[5], DropperPos[5].transform.position, keyNotes[1].transform.rotation);
+            Instantiate(keyNotes[5], DropperPos[5].transform.position, keyNotes[1].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject dd = Instantiate(keyNotes[3], DropperPos[3].transform.position, keyNotes[0].transform.rotation);
+            Instantiate(keyNotes[3], DropperPos[3].transform.position, keyNotes[0].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject jj = Instantiate(keyNotes[2], DropperPos[2].transform.position, keyNotes[5].transform.rotation);
+            Instantiate(keyNotes[2], DropperPos[2].transform.position, keyNotes[5].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject reee = Instantiate(keyNotes[1], DropperPos[1].transform.position, keyNotes[3].transform.rotation);
+            Instantiate(keyNotes[1], DropperPos[1].transform.position, keyNotes[3].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject hj = Instantiate(keyNotes[6], DropperPos[6].transform.position, keyNotes[2].transform.rotation);
+            Instantiate(keyNotes[6], DropperPos[6].transform.position, keyNotes[2].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject yy = Instantiate(keyNotes[6], DropperPos[6].transform.position, keyNotes[1].transform.rotation);
+            Instantiate(keyNotes[6], DropperPos[6].transform.position, keyNotes[1].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject ii = Instantiate(keyNotes[5], DropperPos[5].transform.position, keyNotes[6].transform.rotation);
+            Instantiate(keyNotes[5], DropperPos[5].transform.position, keyNotes[6].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject jj2 = Instantiate(keyNotes[3], DropperPos[3].transform.position, keyNotes[6].transform.rotation);
+            Instantiate(keyNotes[3], DropperPos[3].transform.position, keyNotes[6].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject cc2 = Instantiate(keyNotes[4], DropperPos[4].transform.position, keyNotes[2].transform.rotation);
+            Instantiate(keyNotes[4], DropperPos[4].transform.position, keyNotes[2].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject hh2 = Instantiate(keyNotes[3], DropperPos[3].transform.position, keyNotes[5].transform.rotation);
+            Instantiate(keyNotes[3], DropperPos[3].transform.position, keyNotes[5].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
             // This adds to the .5 s wait just before it, making a 1.5 s gap before the repeated
             // section.
             yield return new WaitForSeconds(1);
-            GameObject hih = Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
+            Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject lp = Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
+            Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject hy = Instantiate(keyNotes[1], DropperPos[1].transform.position, keyNotes[1].transform.rotation);
+            Instantiate(keyNotes[1], DropperPos[1].transform.position, keyNotes[1].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject bb = Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
+            Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject rtg = Instantiate(keyNotes[3], DropperPos[3].transform.position, keyNotes[3].transform.rotation);
+            Instantiate(keyNotes[3], DropperPos[3].transform.position, keyNotes[3].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject ghy = Instantiate(keyNotes[2], DropperPos[2].transform.position, keyNotes[2].transform.rotation);
+            Instantiate(keyNotes[2], DropperPos[2].transform.position, keyNotes[2].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject gy = Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
+            Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject by = Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
+            Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject yi = Instantiate(keyNotes[1], DropperPos[1].transform.position, keyNotes[1].transform.rotation);
+            Instantiate(keyNotes[1], DropperPos[1].transform.position, keyNotes[1].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject hy2 = Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
+            Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject hyt = Instantiate(keyNotes[4], DropperPos[4].transform.position, keyNotes[4].transform.rotation);
+            Instantiate(keyNotes[4], DropperPos[4].transform.position, keyNotes[4].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject tr = Instantiate(keyNotes[3], DropperPos[3].transform.position, keyNotes[3].transform.rotation);
+            Instantiate(keyNotes[3], DropperPos[3].transform.position, keyNotes[3].transform.rotation);
 
             yield return new WaitForSeconds(2f);
-            GameObject hy3 = Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
+            Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject col = Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
+            Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject sat = Instantiate(keyNotes[5], DropperPos[5].transform.position, keyNotes[1].transform.rotation);
+            Instantiate(keyNotes[5], DropperPos[5].transform.position, keyNotes[1].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject sun = Instantiate(keyNotes[3], DropperPos[3].transform.position, keyNotes[0].transform.rotation);
+            Instantiate(keyNotes[3], DropperPos[3].transform.position, keyNotes[0].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject mon = Instantiate(keyNotes[2], DropperPos[2].transform.position, keyNotes[5].transform.rotation);
+            Instantiate(keyNotes[2], DropperPos[2].transform.position, keyNotes[5].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject tues = Instantiate(keyNotes[1], DropperPos[1].transform.position, keyNotes[3].transform.rotation);
+            Instantiate(keyNotes[1], DropperPos[1].transform.position, keyNotes[3].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject wed = Instantiate(keyNotes[6], DropperPos[6].transform.position, keyNotes[2].transform.rotation);
+            Instantiate(keyNotes[6], DropperPos[6].transform.position, keyNotes[2].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject th = Instantiate(keyNotes[6], DropperPos[6].transform.position, keyNotes[1].transform.rotation);
+            Instantiate(keyNotes[6], DropperPos[6].transform.position, keyNotes[1].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject fij = Instantiate(keyNotes[5], DropperPos[5].transform.position, keyNotes[6].transform.rotation);
+            Instantiate(keyNotes[5], DropperPos[5].transform.position, keyNotes[6].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject suk = Instantiate(keyNotes[3], DropperPos[3].transform.position, keyNotes[6].transform.rotation);
+            Instantiate(keyNotes[3], DropperPos[3].transform.position, keyNotes[6].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject nol = Instantiate(keyNotes[4], DropperPos[4].transform.position, keyNotes[2].transform.rotation);
+            Instantiate(keyNotes[4], DropperPos[4].transform.position, keyNotes[2].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject dawn = Instantiate(keyNotes[3], DropperPos[3].transform.position, keyNotes[5].transform.rotation);
+            Instantiate(keyNotes[3], DropperPos[3].transform.position, keyNotes[5].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
         }
         else
         {
             yield return new WaitForSeconds(1);
-            GameObject ae = Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
+            Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject bet = Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
+            Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject ze = Instantiate(keyNotes[1], DropperPos[1].transform.position, keyNotes[1].transform.rotation);
+            Instantiate(keyNotes[1], DropperPos[1].transform.position, keyNotes[1].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject ve = Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
+            Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject gee = Instantiate(keyNotes[3], DropperPos[3].transform.position, keyNotes[3].transform.rotation);
+            Instantiate(keyNotes[3], DropperPos[3].transform.position, keyNotes[3].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject jay = Instantiate(keyNotes[2], DropperPos[2].transform.position, keyNotes[2].transform.rotation);
+            Instantiate(keyNotes[2], DropperPos[2].transform.position, keyNotes[2].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject bj = Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
+            Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject bj2 = Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
+            Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject ks = Instantiate(keyNotes[1], DropperPos[1].transform.position, keyNotes[1].transform.rotation);
+            Instantiate(keyNotes[1], DropperPos[1].transform.position, keyNotes[1].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject ks2 = Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
+            Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject oe = Instantiate(keyNotes[4], DropperPos[4].transform.position, keyNotes[4].transform.rotation);
+            Instantiate(keyNotes[4], DropperPos[4].transform.position, keyNotes[4].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject oe2 = Instantiate(keyNotes[3], DropperPos[3].transform.position, keyNotes[3].transform.rotation);
+            Instantiate(keyNotes[3], DropperPos[3].transform.position, keyNotes[3].transform.rotation);
 
             yield return new WaitForSeconds(2f);
-            GameObject aa = Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
+            Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject aa2 = Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
+            Instantiate(keyNotes[0], DropperPos[0].transform.position, keyNotes[0].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject ww = Instantiate(keyNotes[5], DropperPos[5].transform.position, keyNotes[1].transform.rotation);
+            Instantiate(keyNotes[5], DropperPos[5].transform.position, keyNotes[1].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject dd = Instantiate(keyNotes[3], DropperPos[3].transform.position, keyNotes[0].transform.rotation);
+            Instantiate(keyNotes[3], DropperPos[3].transform.position, keyNotes[0].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject jj = Instantiate(keyNotes[2], DropperPos[2].transform.position, keyNotes[5].transform.rotation);
+            Instantiate(keyNotes[2], DropperPos[2].transform.position, keyNotes[5].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject reee = Instantiate(keyNotes[1], DropperPos[1].transform.position, keyNotes[3].transform.rotation);
+            Instantiate(keyNotes[1], DropperPos[1].transform.position, keyNotes[3].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject hj = Instantiate(keyNotes[6], DropperPos[6].transform.position, keyNotes[2].transform.rotation);
+            Instantiate(keyNotes[6], DropperPos[6].transform.position, keyNotes[2].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject yy = Instantiate(keyNotes[6], DropperPos[6].transform.position, keyNotes[1].transform.rotation);
+            Instantiate(keyNotes[6], DropperPos[6].transform.position, keyNotes[1].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject ii = Instantiate(keyNotes[5], DropperPos[5].transform.position, keyNotes[6].transform.rotation);
+            Instantiate(keyNotes[5], DropperPos[5].transform.position, keyNotes[6].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject jj2 = Instantiate(keyNotes[3], DropperPos[3].transform.position, keyNotes[6].transform.rotation);
+            Instantiate(keyNotes[3], DropperPos[3].transform.position, keyNotes[6].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject cc2 = Instantiate(keyNotes[4], DropperPos[4].transform.position, keyNotes[2].transform.rotation);
+            Instantiate(keyNotes[4], DropperPos[4].transform.position, keyNotes[2].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
-            GameObject hh2 = Instantiate(keyNotes[3], DropperPos[3].transform.position, keyNotes[5].transform.rotation);
+            Instantiate(keyNotes[3], DropperPos[3].transform.position, keyNotes[5].transform.rotation);
 
             yield return new WaitForSeconds(.5f);
         }

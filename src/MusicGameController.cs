@@ -58,7 +58,7 @@ public class MusicGameController : MonoBehaviour
         // to match the characters of CorrectAnswer.
         for (int i = 0; i < holder.childCount ; i++)
         {
-            ans += string.Empty + holder.GetChild(i).name;
+            ans += holder.GetChild(i).name;
         }
 
         Debug.Log(ans);

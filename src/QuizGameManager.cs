@@ -263,7 +263,7 @@ public class QuizGameManager : MonoBehaviour
         // if the count of unasnwered quesriuon from the insector is met, it will create a new list
         if (unansweredQuestion == null || unansweredQuestion.Count == 0)
         { 
-            unansweredQuestion = question.ToList<Questions>();
+            unansweredQuestion = question.ToList();
           
         }
         getRandomQuestion();

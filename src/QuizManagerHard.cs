@@ -242,7 +242,7 @@ public class QuizManagerHard : MonoBehaviour
     void setQuestion()
     {
         if (unansweredQues == null || unansweredQues.Count == 0)
-            unansweredQues = questions.ToList<QuestionsHard>();
+            unansweredQues = questions.ToList();
         getRandomQuestion();
     }
 

@@ -218,7 +218,7 @@ public class QuizManagerMed : MonoBehaviour
     {
         // The pool is refilled only when it is empty. Short question arrays repeat within a round.
         if (unansQuestion == null || unansQuestion.Count==0)
-            unansQuestion = questions.ToList<QuestionsMed>();
+            unansQuestion = questions.ToList();
         getRamdomQuestion();
     }
 

@@ -112,8 +112,8 @@ public class TapTapQuizManager : MonoBehaviour
         questionImage.sprite = currentQuestion.img;
         tapCountA = UnityEngine.Random.Range(min, max);
         tapCountB = UnityEngine.Random.Range(min, max);
-        aText.text = string.Empty + tapCountA;
-        bText.text = string.Empty + tapCountB;
+        aText.text = tapCountA.ToString();
+        bText.text = tapCountB.ToString();
 
         // Added at draw time, so a question counts toward numberOfQuestion even when it times out.
         answeredQuestionTap.Add(currentQuestion);
@@ -125,7 +125,7 @@ public class TapTapQuizManager : MonoBehaviour
         {
             // Copies the list so removals in transitionToNextQuestion leave the inspector list
             // untouched.
-            unansweredQuestionTap = questions.ToList<Questions>();
+            unansweredQuestionTap = questions.ToList();
         }
         getRandomQuestion();
 
@@ -147,7 +147,7 @@ public class TapTapQuizManager : MonoBehaviour
             if (total > 0)
             {
                 total--;
-                buttonText[1].text = string.Empty + total;
+                buttonText[1].text = total.ToString();
                 FindObjectOfType<AudioManager>().Play("butClick");
                 if (button.name == "Hot")
                 {
@@ -162,7 +162,7 @@ public class TapTapQuizManager : MonoBehaviour
 
             else if (total == 0)
             {
-                buttonText[1].text = string.Empty + total;
+                buttonText[1].text = total.ToString();
                 // callOnce is shared with the timeout, so an answer after time runs out is
                 // ignored, and only the first button to reach zero is scored.
                 if (!callOnce)

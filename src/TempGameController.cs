@@ -42,7 +42,7 @@ public class TempGameController : MonoBehaviour
         {
             for (int i = 0; i < holder.childCount; i++)
             {
-                ans += string.Empty + holder.GetChild(i).name;
+                ans += holder.GetChild(i).name;
 
             }
 

@@ -141,7 +141,7 @@ public class RacingRaider : MonoBehaviour
     }
     
     public void addCount(string name){
-        GameObject starEffect = Instantiate(starPop, transform.position,starPop.transform.rotation) as GameObject;
+        Instantiate(starPop, transform.position,starPop.transform.rotation);
         meaningHolder.SetActive(true);
         // Names "1" to "7" map to imageList[0] to [6]. Any other name opens the panel with its
         // previous content but is still counted.
@@ -179,7 +179,7 @@ public class RacingRaider : MonoBehaviour
         // Cleared first so Update stops moving and reading swipes during the crash delay.
         started = false;
         FindObjectOfType<AudioManager>().Play("impact");
-        GameObject crashParticle = Instantiate(crashPop, transform.position,crashPop.transform.rotation) as GameObject;
+        Instantiate(crashPop, transform.position,crashPop.transform.rotation);
         meaningHolder.SetActive(false);
         // life indexes lifeImage, so lifeImage needs at least life + 1 entries. With life = 2,
         // crashes hide [2], [1] and [0], and the third crash leaves life at -1.
@@ -203,7 +203,7 @@ public class RacingRaider : MonoBehaviour
     IEnumerator resetPostBird(){
         started = false;
         FindObjectOfType<AudioManager>().Play("impact");
-        GameObject crashParticle = Instantiate(crashPop, transform.position,crashPop.transform.rotation) as GameObject;
+        Instantiate(crashPop, transform.position,crashPop.transform.rotation);
         yield return new WaitForSeconds(2f);
         fl.ExecuteBlock("restartGame");
         
@@ -297,7 +297,7 @@ public class RacingRaider : MonoBehaviour
     //----------------block change----------------
     public void addGas(){
         FindObjectOfType<AudioManager>().Play("Correct");
-        GameObject starEffect = Instantiate(starPop, transform.position,starPop.transform.rotation) as GameObject;
+        Instantiate(starPop, transform.position,starPop.transform.rotation);
         ep = 100;
         hp.value = ep;
     }

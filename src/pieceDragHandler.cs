@@ -22,11 +22,7 @@ public class pieceDragHandler : MonoBehaviour, IDragHandler, IEndDragHandler, IB
         // down.
         if (Input.touchCount == 1)
         {
-            Vector2 vector;
-            Vector2 actTouch = Input.GetTouch(0).position;
-            vector = new Vector2(actTouch.x, Input.GetTouch(0).position.y);
-
-            Vector2 pos = Camera.main.ScreenToWorldPoint(vector);
+            Vector2 pos = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
 
             transform.position = pos;
         }

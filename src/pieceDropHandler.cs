@@ -23,15 +23,12 @@ public class pieceDropHandler : MonoBehaviour, IDropHandler {
 
         if (Input.touchCount == 1)
         {
-            Vector2 position;
-            Vector2 vector;
-            Vector2 actTouch = Input.GetTouch(0).position;
-            vector = new Vector2(actTouch.x, Input.GetTouch(0).position.y);
+            Vector2 touchPosition = Input.GetTouch(0).position;
 
-            position = Camera.main.ScreenToWorldPoint(vector);
+            Vector2 position = Camera.main.ScreenToWorldPoint(touchPosition);
 
             // Acts only on the frame the single touch ends, while pieces are still left to place.
-            if (Input.GetTouch(0).phase == TouchPhase.Ended && !RectTransformUtility.RectangleContainsScreenPoint(invPanel, vector) && pieces.Count > 0)
+            if (Input.GetTouch(0).phase == TouchPhase.Ended && !RectTransformUtility.RectangleContainsScreenPoint(invPanel, touchPosition) && pieces.Count > 0)
             {
                 temp = null;
                 for (int i = 0; i < pieces.Count; i++)

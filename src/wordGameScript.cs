@@ -178,7 +178,7 @@ public class wordGameScript : MonoBehaviour
 
 
         // The two parts are joined with no space, e.g. "SUN" + "FLOWER" gives "SUNFLOWER".
-        string Answer = answer + string.Empty + answer2;
+        string Answer = answer + answer2;
         // Once time is up (callOnce) the answer no longer scores.
         if (PlayerAnswer == Answer && callOnce == false)
         {
@@ -224,9 +224,9 @@ public class wordGameScript : MonoBehaviour
         answeredQuestion.Add(CurrentPic);
 
 
-        instatiateLetterChoices(CurrentPic.randomletter);
+        instantiateLetterChoices(CurrentPic.randomletter);
 
-        instatiateAnswerHolder(answer, answer2);
+        instantiateAnswerHolder(answer, answer2);
 
     }
     void questionSetter()
@@ -235,13 +235,13 @@ public class wordGameScript : MonoBehaviour
         // full set is reloaded.
         if (unansweredQuestion == null || unansweredQuestion.Count == 0)
         {
-            unansweredQuestion = question.ToList<PictureWord>();
+            unansweredQuestion = question.ToList();
         }
 
         getRandomQuestion();
     }
 
-    void instatiateAnswerHolder(string answer, string answer2)
+    void instantiateAnswerHolder(string answer, string answer2)
     {
         int numberOfAnswer = answer.Length;
         int numberOfAnswer2 = answer2.Length;
@@ -260,7 +260,7 @@ public class wordGameScript : MonoBehaviour
 
         for (int x = 0; x < numberOfAnswer; x++)
         {
-            GameObject AnswerSheet = Instantiate(answerbutton) as GameObject;
+            GameObject AnswerSheet = Instantiate(answerbutton);
             AnswerSheet.transform.SetParent(AnswerField, false);
             // AnswerSheet is declared inside the loop, so each listener captures its own slot.
             AnswerSheet.GetComponent<Button>().onClick.AddListener(() => ReturnLetter(AnswerSheet.GetComponent<Button>()));
@@ -272,7 +272,7 @@ public class wordGameScript : MonoBehaviour
 
         for (int x = 0; x < numberOfAnswer2; x++)
         {
-            GameObject AnswerSheet = Instantiate(answerbutton) as GameObject;
+            GameObject AnswerSheet = Instantiate(answerbutton);
             AnswerSheet.transform.SetParent(AnswerField2, false);
             AnswerSheet.GetComponent<Button>().onClick.AddListener(() => ReturnLetter(AnswerSheet.GetComponent<Button>()));
             AnswerSheet.GetComponentInChildren<Text>().text = string.Empty;
@@ -285,12 +285,12 @@ public class wordGameScript : MonoBehaviour
 
 
     }
-    void instatiateLetterChoices(char[] letters)
+    void instantiateLetterChoices(char[] letters)
     {
         foreach (char ch in letters)
         {
 
-            GameObject choice1 = Instantiate(choices) as GameObject;
+            GameObject choice1 = Instantiate(choices);
             choice1.transform.SetParent(LetterField, false);
             choice1.GetComponentInChildren<Text>().text = ch.ToString();
             choice1.GetComponent<Button>().onClick.AddListener(() => letter(choice1.GetComponent<Button>()));
@@ -387,8 +387,7 @@ public class wordGameScript : MonoBehaviour
             if (b.GetComponentInChildren<Text>().text == txtAnswerHolder)
             {
                 b.interactable = true;
-                Button remove = b;
-                deactiveList.Remove(remove);
+                deactiveList.Remove(b);
                 button.GetComponentInChildren<Text>().text = string.Empty;
                 // Leaving right after Remove avoids continuing a foreach over a list that was just
                 // changed.
