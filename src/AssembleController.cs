@@ -18,11 +18,11 @@ public class AssembleController : MonoBehaviour
     public Sprite[] bodies;
     public Sprite[] wheelss;
     public GameObject charHead, charBody, charWheels;
-    public AssembleController.GamePart gpart;
+    public GamePart gpart;
     void Start()
     {
         // Only the part2 instance shows the assembled robot, built from choices made in part1.
-        if (gpart == AssembleController.GamePart.part2) {
+        if (gpart == GamePart.part2) {
             setCharacter();
         }
         

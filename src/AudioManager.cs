@@ -60,7 +60,7 @@ public class AudioManager : MonoBehaviour
         // First Sound with that name wins. An unknown name logs a warning and plays nothing.
         Sound s = Array.Find(sounds, sound => sound.name == name);
         if (s == null){
-            UnityEngine.Debug.LogWarning("Sound: " + name + " not found");
+            Debug.LogWarning("Sound: " + name + " not found");
             return;
         }
         s.source.Play();
@@ -73,7 +73,7 @@ public class AudioManager : MonoBehaviour
     public void Stop(string name) {
         Sound s = Array.Find(sounds, sound => sound.name == name);
         if (s == null){
-            UnityEngine.Debug.LogWarning("Sound: " + name + " not found");
+            Debug.LogWarning("Sound: " + name + " not found");
             return;
         }
         s.source.Stop();

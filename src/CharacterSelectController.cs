@@ -11,7 +11,7 @@ public class CharacterSelectController : MonoBehaviour
     public GameObject[] checkpoints;
     public GameObject mainCam;
 
-    private Button newButtonVal;    // It is initialize in charclick event and is used to check which character is selected.
+    private Button selectedButton;    // It is initialize in charclick event and is used to check which character is selected.
 
     public int part1, part2, part3; // it is used to check if the user has required resourse to build the ranger.
 
@@ -63,21 +63,21 @@ public class CharacterSelectController : MonoBehaviour
             imageDisplay[1].SetActive(false);
             imageDisplay[2].SetActive(true);
         }
-        // charSelected reads this button, so charClick must run first; otherwise newButtonVal is
+        // charSelected reads this button, so charClick must run first; otherwise selectedButton is
         // null there.
-        newButtonVal = btn;
+        selectedButton = btn;
     }
 
     // function that implements the selection of character and check if the user have the resources to build the character.
     public void charSelected() {
         // A component's name is its GameObject's name, so these comparisons use the same names as
         // charClick.
-        string name = newButtonVal.name;
+        string name = selectedButton.name;
 
        // system checks if user have enough resources to build raider.
         if (name == "Raider" && part1 >= 5 && part2 >= 2 && part3 >= 1) {
             GameObject newRanger = Instantiate(rangerForm[0], checkpoints[0].transform.position, transform.rotation);
-            newButtonVal.interactable = false;
+            selectedButton.interactable = false;
             mainCam.GetComponent<CameraFollow>().player = newRanger;
         }
         if (name == "Bird") {
@@ -85,12 +85,12 @@ public class CharacterSelectController : MonoBehaviour
             // checkpoint. Disabling the button stops the same character being spawned twice, and
             // mainCam must carry CameraFollow.
             GameObject newRanger = Instantiate(rangerForm[1], checkpoints[0].transform.position, transform.rotation);
-            newButtonVal.interactable = false; 
+            selectedButton.interactable = false; 
             mainCam.GetComponent<CameraFollow>().player = newRanger;
         }
         if (name == "Raptor"){
             GameObject newRanger = Instantiate(rangerForm[2], checkpoints[0].transform.position, transform.rotation);
-            newButtonVal.interactable = false;
+            selectedButton.interactable = false;
             mainCam.GetComponent<CameraFollow>().player = newRanger;
         }
 

@@ -146,8 +146,7 @@ public class FallingItemGame : MonoBehaviour
 
     void saveScore()
     {
-        DateTime tdy = System.DateTime.Now;
-        string dateTime = tdy.ToString("yyyy/MM/dd HH:mm");
+        string dateTime = DateTime.Now.ToString("yyyy/MM/dd HH:mm");
 
         // Only grade 4 with D25 and grades 5 or 6 with D26 are saved. Grades 5 and 6 share keys,
         // so the later save overwrites.

@@ -64,7 +64,7 @@ public class FindHidden : MonoBehaviour
     {
         if(ep < 100.0f)
         {
-            ep += 1 * Time.deltaTime;
+            ep += Time.deltaTime;
             hp.value = ep;
         }
     }

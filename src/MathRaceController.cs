@@ -79,7 +79,7 @@ public class MathRaceController : MonoBehaviour
                 {
                     // Unscaled time is used because showQuestion and showTapper set timeScale to
                     // 0; scaled delta time would freeze the countdown.
-                    countDown -= 1 * Time.unscaledDeltaTime;
+                    countDown -= Time.unscaledDeltaTime;
                     questCountDown.text = countDown.ToString("f0");
                 }
                 else
@@ -109,7 +109,7 @@ public class MathRaceController : MonoBehaviour
             {
                 if (countDown > 0)
                 {
-                    countDown -= 1 * Time.unscaledDeltaTime;
+                    countDown -= Time.unscaledDeltaTime;
                     questCountDown.text = countDown.ToString("f0");
                 }
                 else

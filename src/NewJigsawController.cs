@@ -14,7 +14,7 @@ public class NewJigsawController : MonoBehaviour
     /// Last "pieceCount" value read from the flowchart; compared each frame so checks run only when
     /// it changes.
     /// </summary>
-    private int score; //block count
+    private int pieceCount;
     private bool isFinished;
     private int numberOfPiece;
 
@@ -159,10 +159,10 @@ public class NewJigsawController : MonoBehaviour
     {
         if(jigsawLevel==1)
         {
-            if (jigsawFL.GetIntegerVariable("pieceCount") != score)
+            if (jigsawFL.GetIntegerVariable("pieceCount") != pieceCount)
             {
-                score = jigsawFL.GetIntegerVariable("pieceCount");
-                if (score >= numberOfPiece)
+                pieceCount = jigsawFL.GetIntegerVariable("pieceCount");
+                if (pieceCount >= numberOfPiece)
                 {
                     Debug.Log("Win");
                     isFinished = true;
@@ -173,10 +173,10 @@ public class NewJigsawController : MonoBehaviour
         }
         else if(jigsawLevel>1 && jigsawLevel<=6)
         {
-            if (jigsawFL.GetIntegerVariable("pieceCount") != score)
+            if (jigsawFL.GetIntegerVariable("pieceCount") != pieceCount)
             {
-                score = jigsawFL.GetIntegerVariable("pieceCount");
-                if (score >= numberOfPiece)
+                pieceCount = jigsawFL.GetIntegerVariable("pieceCount");
+                if (pieceCount >= numberOfPiece)
                 {
                     inputField.SetActive(true);
                 }
@@ -234,7 +234,7 @@ public class NewJigsawController : MonoBehaviour
                     // Moving to the next level before running "Done" lets the next round read the
                     // new level in Start.
                     jigsawLevel++;
-                    Debug.Log(score);
+                    Debug.Log(pieceCount);
                     jigsawFL.ExecuteBlock("Done");
                 }
 
@@ -247,7 +247,7 @@ public class NewJigsawController : MonoBehaviour
                     isFinished = true;
                     FindObjectOfType<AudioManager>().Play("Launch");
                     jigsawLevel++;
-                    Debug.Log(score);
+                    Debug.Log(pieceCount);
                     jigsawFL.ExecuteBlock("Done");
                 }
                 else
@@ -259,7 +259,7 @@ public class NewJigsawController : MonoBehaviour
                     isFinished = true;
                     FindObjectOfType<AudioManager>().Play("Launch");
                     jigsawLevel++;
-                    Debug.Log(score);
+                    Debug.Log(pieceCount);
                     jigsawFL.ExecuteBlock("Done");
                 }
 
@@ -272,7 +272,7 @@ public class NewJigsawController : MonoBehaviour
                     isFinished = true;
                     FindObjectOfType<AudioManager>().Play("Launch");
                     jigsawLevel++;
-                    Debug.Log(score);
+                    Debug.Log(pieceCount);
                     jigsawFL.ExecuteBlock("Done");
                 }
 
@@ -284,8 +284,8 @@ public class NewJigsawController : MonoBehaviour
 
                 if (tempAnswer.ToLower() == "motor")
                 {
-                    score = jigsawFL.GetIntegerVariable("pieceCount");
-                    if (score >= numberOfPiece)
+                    pieceCount = jigsawFL.GetIntegerVariable("pieceCount");
+                    if (pieceCount >= numberOfPiece)
                     {
                         Debug.Log("Win");
                         isFinished = true;

@@ -20,16 +20,16 @@ public class RacerMath : MonoBehaviour
     public Transform[] endPos;
     public Transform finishLine;
 
-    private GameObject GOcontroller;
+    private GameObject controlHolder;
     private Vector3 origin;
-    private float speedy;
+    private float playerSpeed;
     private float AIspeed;
     // Start is called before the first frame update
     void Start()
     {
-        GOcontroller = GameObject.Find("ControlHolder");
+        controlHolder = GameObject.Find("ControlHolder");
         AIspeed = 0;
-        speedy = 0;
+        playerSpeed = 0;
         origin = this.transform.position;
     }
 
@@ -38,7 +38,7 @@ public class RacerMath : MonoBehaviour
     {
         if (state == gameState.started)
         {
-            move(speedy);
+            move(playerSpeed);
         }        
     }
 
@@ -58,9 +58,9 @@ public class RacerMath : MonoBehaviour
     public void addSpeed()
     {
         // The cap is checked before adding 2 or 3, so speed can reach up to 17.
-        if (speedy < 15)
+        if (playerSpeed < 15)
         {
-            speedy += Random.Range(2, 4);
+            playerSpeed += Random.Range(2, 4);
         }
     }
 
@@ -69,9 +69,9 @@ public class RacerMath : MonoBehaviour
     /// </summary>
     public void minusSpeed()
     {
-        if (speedy > 1)
+        if (playerSpeed > 1)
         {
-            speedy--;
+            playerSpeed--;
         }
 
         if (AIspeed < 15) { AIspeed += Random.Range(2, 4); }
@@ -83,20 +83,20 @@ public class RacerMath : MonoBehaviour
         {
             if (raceStatus == RacerState.player && others.tag == "Finish")
             {
-                GOcontroller.GetComponent<MathRaceController>().showRank();
+                controlHolder.GetComponent<MathRaceController>().showRank();
             }
         }
         else
         {
-            if (GOcontroller != null && raceStatus == RacerState.player)
+            if (controlHolder != null && raceStatus == RacerState.player)
             {
                 if (others.tag == "questionTrigger")
                 {
-                    GOcontroller.GetComponent<MathRaceController>().showQuestion();
+                    controlHolder.GetComponent<MathRaceController>().showQuestion();
                 }
                 if (others.tag == "Finish")
                 {
-                    GOcontroller.GetComponent<MathRaceController>().showRank();
+                    controlHolder.GetComponent<MathRaceController>().showRank();
                 }
             }
         }
@@ -108,7 +108,7 @@ public class RacerMath : MonoBehaviour
         // sees it already passed.
         if (raceStatus == RacerState.AI && others.tag == "Finish")
         {
-            GOcontroller.GetComponent<MathRaceController>().rankCountUp();
+            controlHolder.GetComponent<MathRaceController>().rankCountUp();
         }
     }
 
@@ -116,7 +116,7 @@ public class RacerMath : MonoBehaviour
     {
         if (mymode == gamemode.Lesson)
         {
-            speedy = 4;
+            playerSpeed = 4;
             AIspeed = 4;
         }
 
@@ -124,7 +124,7 @@ public class RacerMath : MonoBehaviour
         {
             // Part 2 speed comes from the assembled parts, four per point; the computer gets 8,
             // 12, 18 or 24.
-            speedy = (AssembleController.head + AssembleController.body + AssembleController.wheels) * 4;
+            playerSpeed = (AssembleController.head + AssembleController.body + AssembleController.wheels) * 4;
             AIspeed = Random.Range(2, 5) * 6;
         }
 
@@ -133,6 +133,6 @@ public class RacerMath : MonoBehaviour
 
     public void addSpeedTap()
     {
-        if(speedy <50) { speedy++; }
+        if(playerSpeed <50) { playerSpeed++; }
     }
 }

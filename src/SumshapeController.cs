@@ -19,7 +19,7 @@ public class SumshapeController : MonoBehaviour
 
 
     //Timer
-    public UnityEngine.UI.Text timerText;
+    public Text timerText;
     
     int min, sec;
     public float gameTime; //in seconds

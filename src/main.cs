@@ -76,7 +76,7 @@ public class RacingRaider : MonoBehaviour
     Rigidbody2D rb;
     public rangerForm myForm;
     public Slider hp;
-    bool flow;
+    bool finished;
     float ep=100;
     private void Start(){
         rb = GetComponent<Rigidbody2D>();
@@ -89,7 +89,7 @@ public class RacingRaider : MonoBehaviour
             // speed is in units per second along the object's up axis. It is zero while timeScale
             // is 0.
             transform.position += transform.up * Time.deltaTime * speed;
-            if(myForm == rangerForm.Bird && !flow){
+            if(myForm == rangerForm.Bird && !finished){
             minusGas(30f * Time.deltaTime );
             }
         }
@@ -234,8 +234,8 @@ public class RacingRaider : MonoBehaviour
         if(myForm == rangerForm.Bird){
             FindObjectOfType<AudioManager>().Play("Launch");
             if(life >= 0){
-                // Setting flow stops the gas drain in Update after the finish.
-                flow = true;
+                // Setting finished stops the gas drain in Update after the finish.
+                finished = true;
                 if(PlayerPrefs.HasKey("LessonNumber") && PlayerStats.LessonNumber >= PlayerPrefs.GetInt("LessonNumber")){
                     PlayerPrefs.SetInt("LessonNumber",PlayerStats.LessonNumber+1);
                     PlayerPrefs.Save();

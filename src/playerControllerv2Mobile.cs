@@ -68,10 +68,10 @@ public class playerControllerv2Mobile : MonoBehaviour
                 canJump = true;
                 timer = 0;
             }
-            if(UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("Horizontal")!= 0.0f)
+            if(CrossPlatformInputManager.GetAxis("Horizontal")!= 0.0f)
             {
-                Move(UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("Horizontal"));
-                flip(UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("Horizontal"));
+                Move(CrossPlatformInputManager.GetAxis("Horizontal"));
+                flip(CrossPlatformInputManager.GetAxis("Horizontal"));
             }
             else
             {
@@ -107,7 +107,7 @@ public class playerControllerv2Mobile : MonoBehaviour
     {   
         
         if(isGrounded && !PlayerStats.grabbed && !hasJump){
-            if(isGrounded && canJump && UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetButton("Jump") && !PlayerStats.carrying){
+            if(isGrounded && canJump && CrossPlatformInputManager.GetButton("Jump") && !PlayerStats.carrying){
             timer=0;
             canJump = true;
             hasJump = true;
@@ -116,7 +116,7 @@ public class playerControllerv2Mobile : MonoBehaviour
             // error.
             Invoke("resetIsJumping",0.5f);
             }
-            else if(UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetButton("Jump") && timer<maxTime && PlayerStats.carrying){
+            else if(CrossPlatformInputManager.GetButton("Jump") && timer<maxTime && PlayerStats.carrying){
                 Debug.Log("testJumpCarrying");
                     myBody.AddForce(new Vector2(0, jumpVelo*7));
                     timer += Time.deltaTime;
