@@ -5,8 +5,8 @@ using Fungus;
 using System;
 
 /// <summary>
-/// Catch game. The spawner sweeps between post[0] and post[1] dropping items, and the game ends at
-/// 20 counted items.
+/// Catch game. The spawner sweeps between post[0] and post[1] dropping items, and the game ends
+/// once 20 items are caught or missed.
 /// </summary>
 public class FallingItemGame : MonoBehaviour
 {

@@ -139,7 +139,7 @@ public class JetpackCarlo : MonoBehaviour {
 
     public void addBlockCount() {
         // callOnce keeps overlapping trigger calls from counting one item twice. Each call
-        // restarts the 2-second reset.
+        // schedules another reset 2 seconds later.
         if (!callOnce) {
             FindObjectOfType<AudioManager>().Play("Correct");
             Instantiate(starPop, transform.position, starPop.transform.rotation);

@@ -67,8 +67,8 @@ public class MathRaceController : MonoBehaviour
     {
 
        
-        // setList runs every frame in lesson mode, but after the first pass randomNumber is empty,
-        // so later calls add nothing.
+        // setList runs every frame in lesson mode and keeps moving indices until randomNumber is
+        // empty; later calls then add nothing.
         if (modStat == moduleStatus.Lesson) 
         {
             setList();

@@ -125,8 +125,7 @@ public class MysteryGameV2 : MonoBehaviour
             }
 
         }
-        // Passing true to setTimer is the same call that ends the hunt on finish; startGame passes
-        // false.
+        // setTimer(true) stops the countdown; startGame passes false to run it.
         GetComponent<Timer>().setTimer(true);
 
         fl.ExecuteBlock("end");

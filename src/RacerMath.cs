@@ -122,8 +122,8 @@ public class RacerMath : MonoBehaviour
 
         if (mymode == gamemode.part2)
         {
-            // Part 2 speed comes from the assembled parts, four per point; the computer gets 8,
-            // 12, 18 or 24.
+            // Part 2 speed comes from the assembled parts, four per point; the computer gets 12,
+            // 18 or 24.
             playerSpeed = (AssembleController.head + AssembleController.body + AssembleController.wheels) * 4;
             AIspeed = Random.Range(2, 5) * 6;
         }

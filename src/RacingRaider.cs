@@ -86,8 +86,8 @@ public class RacingRaider : MonoBehaviour
     {
         if(started){
             getSwipe();
-            // speed is in units per second along the object's up axis. It is zero while timeScale
-            // is 0.
+            // speed is in units per second along the object's up axis. The step is zero while
+            // timeScale is 0.
             transform.position += transform.up * Time.deltaTime * speed;
             if(myForm == rangerForm.Bird && !finished){
             minusGas(30f * Time.deltaTime );

@@ -4,8 +4,8 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 
 /// <summary>
-/// Spawns the matching prefab when a piece is released over this panel, and removes that entry from
-/// the list so it is placed once.
+/// Spawns the matching prefab when a piece is released outside this panel over its picture, and
+/// removes that entry from the list so it is placed once.
 /// </summary>
 public class pieceDropHandler : MonoBehaviour, IDropHandler {
 

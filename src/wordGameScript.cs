@@ -398,7 +398,7 @@ public class wordGameScript : MonoBehaviour
     }
 
     /// <summary>
-    /// One score key and one time key per drill and grade, overwritten on every finish. The time is
+    /// One score key and one time key per drill, overwritten on every finish. The time is
     /// local and kept to the minute.
     /// </summary>
     void saveScore()
