@@ -14,12 +14,12 @@ public class PinchScale : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        chek();
+        checkPinch();
     }
 
     public float zoomSpeed = 0.5f;        
 
-    private void chek(){
+    private void checkPinch(){
        
         // Any two-touch frame sets the image to twice its size; the measured distances do not
         // change the result.

@@ -115,7 +115,7 @@ public class QuizManagerMed : MonoBehaviour
 
     }
 
-    protected virtual void getRamdomQuestion()
+    protected virtual void getRandomQuestion()
     {
         int randomNumber = UnityEngine.Random.Range(0, unansQuestion.Count);
 
@@ -219,7 +219,7 @@ public class QuizManagerMed : MonoBehaviour
         // The pool is refilled only when it is empty. Short question arrays repeat within a round.
         if (unansQuestion == null || unansQuestion.Count==0)
             unansQuestion = questions.ToList();
-        getRamdomQuestion();
+        getRandomQuestion();
     }
 
 
@@ -233,7 +233,6 @@ public class QuizManagerMed : MonoBehaviour
         Instantiate(starEffects, finishedPanel.transform.position, starEffects.transform.rotation);
         this.isFinished = true;
         finishedPanel.SetActive(true);
-        gameScore.text = score.ToString() + "/" + answeredQuestion.Count;
         // The score is shown as correct answers over questions shown, for example "8/10".
         this.gameScore.text = score.ToString() + "/" + answeredQuestion.Count;
 

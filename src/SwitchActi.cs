@@ -24,14 +24,14 @@ public class SwitchActi : MonoBehaviour
             if(myLesson == LessonState.Lesson12)
             {
                 FindObjectOfType<AudioManager>().Play("switch");
-                openLigths();
+                openLights();
             }
         }
 
 
     }
 
-    void openLigths()
+    void openLights()
     {
         lightHolder.SetActive(true);
     }
